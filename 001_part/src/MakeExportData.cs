@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class MakeExportData : MonoBehaviour {
+	public Transform exportDataPrefab;
+	
+	/// <summary>
+	/// Spawns the export data only when no object tagged "ExportData" exists yet.
+	/// </summary>
+	void Awake () {
+		if (GameObject.FindGameObjectsWithTag("ExportData").Length < 1){
+			Transform exportData = Instantiate(exportDataPrefab) as Transform;
+		}
+		
+	}
+	
+	
+}
