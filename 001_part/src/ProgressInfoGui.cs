@@ -5,7 +5,7 @@ public class ProgressInfoGui : MonoBehaviour {
 
 	ExportData exportData;
 	/// <summary>
-	/// The placeholders follow the order of args: mission, wave, credits, feats, level, soldiers,
+	/// The placeholders follow the order of args: mission, wave, credits, bio, level, soldiers,
 	/// staff. Reordering either one alone mislabels the figures.
 	/// </summary>
 	string display = "Last game progress:\nWave: {0:0}.{1:0}\nMetal: {2:0}\nBio: {3:0}\nCommander lvl: {4:0}\nSoldiers: {5:0}/{6:0}\n";
@@ -32,7 +32,7 @@ public class ProgressInfoGui : MonoBehaviour {
 				exportData.currentMission,  //0
 				exportData.wave,  //1
 				exportData.credits, //2 
-				exportData.feats,  //3
+				exportData.bio,  //3
 				exportData.wisardLvl, //4 
 				exportData.soldiers, //5
 				exportData.totalStaff  //6

@@ -25,6 +25,7 @@ public class SelectTower : MonoBehaviour {
 	private UpgradeTower upgradeTower;	// Access to the upgradeTower script.
 	private MenuTower menuTower;		// Access to the menuTower script.
 	private TargetTower targetTower;	// Access to the targetTower script.
+	private TowerInfo towerInfo;
 	private Bank bank;					// Access to the bank script.
 	private Transform reset;			// Transform used to reset input selection.
 	private float currentRepairTimer;	// Current timer.
@@ -69,6 +70,8 @@ public class SelectTower : MonoBehaviour {
 		receiverReady.SetActive (false);
 		receiverAnswer.SetActive (false);
 		towers = GameObject.Find ("Towers").transform;
+		targetTower = GameObject.Find ("Target Tower").GetComponent<TargetTower>();
+		towerInfo = GameObject.Find ("Tower Info").GetComponent<TowerInfo>();
 		
 		if (!(bool)infoTowerMenu) {
 			infoTowerMenu = GameObject.Find ("Info Tower Menu").GetComponent<InfoTowerMenu>();
@@ -404,6 +407,8 @@ public class SelectTower : MonoBehaviour {
 			turretAim = currentTower.GetComponent<TurretAim>();
 			turretAim.Selected(true);
 			menuTower.SetTower( currentTower );
+			targetTower.SetTower( currentTower );
+			towerInfo.SetTower( currentTower );
 			infoTowerMenu.currentTower = currentTower;
 			// Selecting a tower mounted on the vehicle also selects the vehicle for move orders.
 			vehicleSelected = turretAim.AttachedToVehicle();

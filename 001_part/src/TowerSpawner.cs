@@ -2,10 +2,7 @@ using UnityEngine;
 
 public class TowerSpawner : MonoBehaviour
 {
-    /// <summary>
-    /// Private and never assigned here, so the array must be set by other means before Start runs.
-    /// </summary>
-    private GameObject[] towers;
+    public GameObject[] towers;
     private ExportData exportData;
 
     void Start ()
