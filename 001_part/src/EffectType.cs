@@ -1,0 +1,10 @@
+using UnityEngine;
+using System.Collections;
+
+public enum EffectType {
+	Damage,
+	Slow,
+	Stun,
+	Dot,
+	Aoe
+}

@@ -1,0 +1,41 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Each test starts from an empty engine, with the scenes registered and a save folder of its own.
+public abstract class GameTest : IDisposable
+{
+	protected readonly string saveFolder = Path.Combine(Path.GetTempPath(), "td-test-" + Guid.NewGuid().ToString("N"));
+
+	protected GameTest()
+	{
+		Engine.Reset();
+		Scenes.Register();
+		Directory.CreateDirectory(saveFolder);
+		Application.persistentDataPath = saveFolder;
+	}
+
+	public void Dispose()
+	{
+		Engine.Reset();
+		Directory.Delete(saveFolder, true);
+	}
+
+	// Runs typed commands as the host does and returns what they printed.
+	protected static string Run(params string[] lines)
+	{
+		StringWriter output = new StringWriter();
+		foreach (string line in lines) Host.Execute(line, output);
+		return output.ToString();
+	}
+
+	// An object of the scene, active or not.
+	protected static GameObject Object(string name)
+	{
+		return Engine.Objects.First(o => o.name == name);
+	}
+}
