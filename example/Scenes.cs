@@ -3,7 +3,7 @@
 using System;
 using UnityEngine;
 
-public static class Scenes
+public static partial class Scenes
 {
 	public static void Register()
 	{
@@ -54,8 +54,33 @@ public static class Scenes
 		dateChecker.setActive = false;
 	}
 
+	// A prefab: kept out of the scene until the scripts clone it.
+	public static GameObject Prefab(string name, string tag = null)
+	{
+		return Engine.Prefab(Make(name, null, tag));
+	}
+
 	public static void BuildLevel1()
 	{
 		MainCamera(new Vector3(0, 50, 0));
+		MakeExportData makeExportData = Make<MakeExportData>("Make Export Data");
+		makeExportData.exportDataPrefab = Prefab("Export Data", "ExportData").transform;
+		makeExportData.exportDataPrefab.gameObject.AddComponent<ExportData>();
+		Make<Bank>("Bank").gameObject.AddComponent<AudioSource>();
+		Make<GUIText>("Log").gameObject.AddComponent<Log>();
+		Make<ConfirmBox>("Confirm Box");
+		GameObject quit = Make("Quit To Menu");
+		Make("Receiver Ready", quit.transform);
+		Make("Receiver Answer", quit.transform);
+		quit.AddComponent<QuitToMenu>();
+		LoadLevel loadLevel = Make<LoadLevel>("Load Level");
+		loadLevel.loadlevelEffect = Make("Load Level Effect", loadLevel.transform).transform;
+		loadLevel.music = Make("Music", loadLevel.transform).transform;
+		Make<GUIText>("Animated Gui Text").gameObject.AddComponent<AnimatedGuiText>();
+		GameFlow gameFlow = Make<GameFlow>("Game Flow");
+		BuildMap(gameFlow);
+		BuildMissions(gameFlow);
+		BuildTowers(gameFlow);
+		BuildScreen(gameFlow);
 	}
 }

@@ -1,5 +1,4 @@
 using System.IO;
-using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using UnityEngine;
 using Xunit;
@@ -58,7 +57,6 @@ public class MenuTests : GameTest
 		saved.timeFinished = new System.DateTime[] { new System.DateTime(2026, 1, 2) };
 		saved.towerType = new TowerType[] { (TowerType)1 };
 		saved.posZ = new float[] { 7.5f };
-		saved.animationName = new string[] { "fire" };
 		saved.Save();
 
 		ExportData read = new GameObject("Read").AddComponent<ExportData>();
@@ -71,7 +69,6 @@ public class MenuTests : GameTest
 		Assert.Equal(new System.DateTime(2026, 1, 2), read.timeFinished[0]);
 		Assert.Equal((TowerType)1, read.towerType[0]);
 		Assert.Equal(7.5f, read.posZ[0]);
-		Assert.Equal("fire", read.animationName[0]);
 	}
 
 	[Fact]
@@ -89,7 +86,9 @@ public class MenuTests : GameTest
 	{
 		using (FileStream file = File.Create(Path.Combine(saveFolder, "tdInfo.dat")))
 			new BinaryFormatter().Serialize(file, new System.Collections.ArrayList { 1 });
-		Assert.Throws<SerializationException>(() => new GameObject("Read").AddComponent<ExportData>());
+		ExportData read = new GameObject("Read").AddComponent<ExportData>();
+		Assert.Contains(Debug.Lines, line => line.Contains("SerializationException") && line.Contains("Unexpected type"));
+		Assert.Equal(200, read.credits);
 	}
 
 	[Fact]

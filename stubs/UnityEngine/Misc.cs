@@ -46,7 +46,8 @@ namespace UnityEngine
 		public static bool quit;
 		public static string loadedLevelName { get; internal set; } = "";
 		public static int loadedLevel => Engine.SceneIndex(loadedLevelName);
-		public static string persistentDataPath { get; set; } = Path.Combine(Path.GetTempPath(), "unity-standin");
+		static string dataFolder = Path.Combine(Path.GetTempPath(), "unity-standin");
+		public static string persistentDataPath { get { Directory.CreateDirectory(dataFolder); return dataFolder; } set => dataFolder = value; }
 		public static string dataPath => persistentDataPath;
 		public static bool isEditor => false;
 		public static bool isPlaying => true;

@@ -1,0 +1,9 @@
+using System;
+using UnityEngine;
+
+public static partial class Scenes
+{
+	static void BuildMissions(GameFlow gameFlow)
+	{
+	}
+}
