@@ -322,6 +322,7 @@ public class BuyTower : MonoBehaviour
 		buildZones = b;
 		// Stops any dragging and restarts the timed reveal of spots in the new zone.
 		currentLockedOn = false;
+		showBuildSpots = true;
 		currentBuildSpot = 0;
 		currentBuildSpotsTime = 0;
 	}

@@ -876,6 +876,7 @@ public class EnemyHealth : MonoBehaviour {
 				match = true;
 				effectDuration[i] += duration;
 				effected [i] = true;
+				isEffected = true;
 			}
 			i ++;
 			// An effect type not in the list is logged and ignored instead of running past the end

@@ -358,9 +358,12 @@ public class SpawnEnemies : MonoBehaviour
             // The multiplier adds a floored share of the base amount, e.g. amount 10 with
             // multiplier 0.35 gives 13.
             enemyAmount += Mathf.FloorToInt(amount[currentWave] * multiplier);
+            currentEnemyPrefab = currentWave;
+            currentEnemyAmount = enemyAmount;
 
             if (currentWave < enemyPrefab.Length - 1)
             {
+                nextEnemyPrefab = currentWave + 1;
                 nextName = enemyPrefab[currentWave + 1].name;
                 nextAmount = amount[currentWave + 1];
                 nextAmount += Mathf.FloorToInt(amount[currentWave + 1] * multiplier);

@@ -156,10 +156,12 @@ namespace UnityEngine
 		public static bool RepeatButton(Rect r, string text) => Click(text, skin.button);
 		public static bool RepeatButton(Rect r, string text, GUIStyle style) => Click(text, style);
 
-		public static bool Toggle(Rect r, bool value, string text) { Record(text); return value; }
-		public static bool Toggle(Rect r, bool value, string text, GUIStyle style) { Record(text); return value; }
-		public static bool Toggle(Rect r, bool value, GUIContent content) { Record(T(content)); return value; }
-		public static bool Toggle(Rect r, bool value, GUIContent content, GUIStyle style) { Record(T(content)); return value; }
+		// A toggle flips when the host clicks it, like a button.
+		internal static bool Flip(bool value, string text, GUIStyle style) => Click(text, style) ? !value : value;
+		public static bool Toggle(Rect r, bool value, string text) => Flip(value, text, skin.toggle);
+		public static bool Toggle(Rect r, bool value, string text, GUIStyle style) => Flip(value, text, style);
+		public static bool Toggle(Rect r, bool value, GUIContent content) => Flip(value, T(content), skin.toggle);
+		public static bool Toggle(Rect r, bool value, GUIContent content, GUIStyle style) => Flip(value, T(content), style);
 		public static string TextField(Rect r, string text) { Record(text); return text; }
 		public static string TextField(Rect r, string text, int maxLength) { Record(text); return text; }
 		public static string TextField(Rect r, string text, GUIStyle style) { Record(text); return text; }
@@ -214,9 +216,9 @@ namespace UnityEngine
 		public static bool Button(Texture image, params GUILayoutOption[] o) => GUI.Click(null, GUI.skin.button);
 		public static bool Button(Texture image, GUIStyle style, params GUILayoutOption[] o) => GUI.Click(null, style);
 		public static bool RepeatButton(string text, params GUILayoutOption[] o) => GUI.Click(text, GUI.skin.button);
-		public static bool Toggle(bool value, string text, params GUILayoutOption[] o) { GUI.Record(text); return value; }
-		public static bool Toggle(bool value, string text, GUIStyle style, params GUILayoutOption[] o) { GUI.Record(text); return value; }
-		public static bool Toggle(bool value, GUIContent content, params GUILayoutOption[] o) { GUI.Record(content?.text); return value; }
+		public static bool Toggle(bool value, string text, params GUILayoutOption[] o) => GUI.Flip(value, text, GUI.skin.toggle);
+		public static bool Toggle(bool value, string text, GUIStyle style, params GUILayoutOption[] o) => GUI.Flip(value, text, style);
+		public static bool Toggle(bool value, GUIContent content, params GUILayoutOption[] o) => GUI.Flip(value, content?.text, GUI.skin.toggle);
 		public static string TextField(string text, params GUILayoutOption[] o) { GUI.Record(text); return text; }
 		public static string TextField(string text, int maxLength, params GUILayoutOption[] o) { GUI.Record(text); return text; }
 		public static string TextField(string text, GUIStyle style, params GUILayoutOption[] o) { GUI.Record(text); return text; }

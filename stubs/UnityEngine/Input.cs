@@ -44,6 +44,7 @@ namespace UnityEngine
 		static readonly bool[] mDown = new bool[3], mHeld = new bool[3], mUp = new bool[3], mNextUp = new bool[3];
 		static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 		static Touch[] touchList = new Touch[0];
+		static readonly Dictionary<int, Vector2> lastTouch = new Dictionary<int, Vector2>();
 
 		public static Vector3 mousePosition { get; private set; }
 		public static bool multiTouchEnabled = true;
@@ -52,7 +53,18 @@ namespace UnityEngine
 		public static void HostKey(KeyCode k) { keyDown.Add(k); keyHeld.Add(k); keyNextUp.Add(k); }
 		public static void HostButton(string b) { btnDown.Add(b); btnHeld.Add(b); btnNextUp.Add(b); }
 		public static void HostAxis(string name, float v) => axes[name] = v;
-		public static void HostTouches(Touch[] t) => touchList = t ?? new Touch[0];
+		// A moved touch's deltaPosition is its change since that finger's last touch, as the engine reports it.
+		public static void HostTouches(Touch[] t)
+		{
+			touchList = t ?? new Touch[0];
+			for (int i = 0; i < touchList.Length; i++)
+			{
+				Vector2 last;
+				if (touchList[i].phase == TouchPhase.Moved && touchList[i].deltaPosition == Vector2.zero && lastTouch.TryGetValue(touchList[i].fingerId, out last))
+					touchList[i].deltaPosition = touchList[i].position - last;
+				lastTouch[touchList[i].fingerId] = touchList[i].position;
+			}
+		}
 		public static void HostMouse(string phase, float x, float y)
 		{
 			mousePosition = new Vector3(x, y, 0);
@@ -86,7 +98,7 @@ namespace UnityEngine
 		internal static void Reset()
 		{
 			EndFrame(); EndFrame();
-			keyHeld.Clear(); btnHeld.Clear(); axes.Clear();
+			keyHeld.Clear(); btnHeld.Clear(); axes.Clear(); lastTouch.Clear();
 			for (int i = 0; i < 3; i++) mHeld[i] = false;
 			mousePosition = Vector3.zero;
 		}
