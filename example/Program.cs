@@ -46,10 +46,13 @@ public static class Host
 				break;
 			case "gui": GUI.HostClick(rest); Engine.Step(Frame); break;
 			case "send":
-				GameObject target = GameObject.Find(p[1]);
+				// The object's name may have spaces: the longest run of words that names an object.
+				int n = p.Length - 2;
+				while (n > 1 && GameObject.Find(string.Join(" ", p.Skip(1).Take(n))) == null) n--;
+				GameObject target = GameObject.Find(string.Join(" ", p.Skip(1).Take(n)));
 				if (target == null) output.WriteLine("No object " + p[1]);
-				else if (p.Length > 3) target.SendMessage(p[2], string.Join(" ", p.Skip(3)));
-				else target.SendMessage(p[2]);
+				else if (p.Length > n + 2) target.SendMessage(p[n + 1], string.Join(" ", p.Skip(n + 2)));
+				else target.SendMessage(p[n + 1]);
 				break;
 			case "show": Show(output); break;
 			case "inspect": Inspect(rest, output); break;

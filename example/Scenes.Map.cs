@@ -1,3 +1,5 @@
+// Level1's map side: mission markers, locations to win and build on, the buildings, the unlocking
+// windows, the stories of each mission, and a trigger that shows a message to the player.
 using System;
 using UnityEngine;
 
@@ -99,7 +101,7 @@ public static partial class Scenes
 			gameFlow.unlockings[t] = u;
 		}
 
-		// Job 10: the camera carries the player's collider; panning over the supply drop shows its message.
+		// The camera carries the player's collider; panning over the supply drop shows its message.
 		GameObject player = Make("Player", GameObject.Find("Main Camera").transform, "Player");
 		player.transform.localPosition = Vector3.zero;
 		player.AddComponent<BoxCollider>();

@@ -24,6 +24,7 @@ public static partial class Scenes
 		Make<HideLog>("Hide Log");
 		GameObject gameOver = Make<GUIText>("Game Over").gameObject;
 		gameOver.guiText.text = "GAME OVER";
+		gameOver.transform.position = new Vector3(0.45f, 0.55f, 0);
 		gameOver.SetActive(false);
 
 		enemyCoin = MissionFx("Coin");
@@ -70,7 +71,7 @@ public static partial class Scenes
 				Make("Waypoint " + (i / 2), circuit).transform.position = new Vector3(zone * 100 + p[i], 0, p[i + 1]);
 			EnemyEscape escape = Make<EnemyEscape>("Enemy Escape", w.transform);
 			escape.transform.position = new Vector3(zone * 100 + p[p.Length - 2], 0, p[p.Length - 1]);
-			BoxCollider trigger = escape.gameObject.AddComponent<BoxCollider>();
+			BoxCollider trigger = escape.gameObject.AddComponent<BoxCollider>();  // flat: clear of the ground
 			trigger.isTrigger = true;
 			trigger.size = new Vector3(4, 1, 4);
 			escape.missilePrefab = missile.transform;
@@ -205,11 +206,10 @@ public static partial class Scenes
 		e.maxArmour = armour;
 		e.hasArmour = armour > 0;
 		e.speed = speed;
-		e.difficutlyRating = 1;
 		e.lootPrefab = loot;
 		e.coinPrefab = enemyCoin;
 		e.destroyedPrefab = enemyBlood;
-		e.deathSoundPrefab = e.deathSoundAltPrefab = enemyDeathSound;
+		e.deathSoundPrefab = enemyDeathSound;
 		e.loseArmourPrefab = enemyLoseArmour;
 		e.boostPrefab = enemyBoost;
 		e.damageNumbersPrefab = enemyDamageNumbers;

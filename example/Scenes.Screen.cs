@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 public static partial class Scenes
@@ -22,7 +21,7 @@ public static partial class Scenes
 		gameFlow.camResetPositions = new Transform[3];
 		for (int i = 0; i < 3; i++)
 		{
-			gameFlow.camResetPositions[i] = Make("Zone " + (i + 1), places).transform;
+			gameFlow.camResetPositions[i] = Make("Camera Zone " + i, places).transform;
 			gameFlow.camResetPositions[i].position = new Vector3(i * 100, 50, 0);
 			gameFlow.camResetPositions[i].rotation = Quaternion.Euler(90, 0, 0);
 		}
@@ -108,7 +107,7 @@ public static partial class Scenes
 
 	static GameObject OutpostTower(Transform prefab, string name, Transform parent, int i)
 	{
-		Transform tower = (Transform)UnityEngine.Object.Instantiate(prefab, new Vector3(-300, 0, i * 10), Quaternion.identity);
+		Transform tower = (Transform)Object.Instantiate(prefab, new Vector3(-300, 0, i * 10), Quaternion.identity);
 		tower.name = name;
 		tower.parent = parent;
 		return tower.gameObject;

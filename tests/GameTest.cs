@@ -14,6 +14,7 @@ public abstract class GameTest : IDisposable
 	protected GameTest()
 	{
 		Engine.Reset();
+		UnityEngine.Random.HostSeed(7);
 		Scenes.Register();
 		Directory.CreateDirectory(saveFolder);
 		Application.persistentDataPath = saveFolder;

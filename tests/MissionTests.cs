@@ -307,7 +307,7 @@ public class MissionTests : GameTest
 		Assert.True(e.effected[(int)EffectType.Stun]);
 		Run("wait 0.6");
 		Assert.False(e.effected[(int)EffectType.Stun]);
-		// 20 damage over 5 ticks of a second on 10 health: the third tick kills, the tower gets the kill,
+		// 20 damage in 5 ticks over a second on 10 health: the third tick kills, the tower gets the kill,
 		// xp for the 10 health taken, and its share of the kill.
 		TurretAim tower = Tower(-60, 35);
 		e.maxHealth = e.currentHealth = 10;

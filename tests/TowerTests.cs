@@ -120,7 +120,7 @@ public class TowerTests : GameTest
 	static TurretAim On(string type, float x, float z, float damage = 10, float speed = 2)
 	{
 		Transform prefab = Get<BuyTowerMenu>("Buy Tower Menu").towerPrefabs.First(p => p.name == type);
-		TurretAim t = ((Transform)UnityEngine.Object.Instantiate(prefab, new Vector3(x, 0, z), Quaternion.identity)).GetComponent<TurretAim>();
+		TurretAim t = UnityEngine.Object.Instantiate(prefab, new Vector3(x, 0, z), Quaternion.identity).GetComponent<TurretAim>();
 		t.transform.parent = Towers;
 		t.SwitchEnable(true);
 		Stats(t, damage, speed);
@@ -138,7 +138,7 @@ public class TowerTests : GameTest
 	static EnemyHealth Enemy(float x, float z, float health)
 	{
 		Transform prefab = Get<GameFlow>("Game Flow").waves[0].enemyPrefab[0];
-		EnemyHealth e = ((Transform)UnityEngine.Object.Instantiate(prefab, new Vector3(x, 0, z), Quaternion.identity)).GetComponent<EnemyHealth>();
+		EnemyHealth e = UnityEngine.Object.Instantiate(prefab, new Vector3(x, 0, z), Quaternion.identity).GetComponent<EnemyHealth>();
 		e.SetParent(Object("Enemies").transform);
 		e.disableRandom = true;
 		e.maxHealth = health;
@@ -352,15 +352,15 @@ public class TowerTests : GameTest
 	public void PointerOverGravesCollectsMetalAndBioWithCoins()
 	{
 		Load();
-		GameObject grave = Scenes.Make<BoxCollider>("Grave(Clone)", null, "Loot").gameObject;
-		grave.transform.position = new Vector3(-30, 0, 0);
-		GameObject gold = Scenes.Make<BoxCollider>("Gold Grave(Clone)", null, "Loot").gameObject;
-		gold.transform.position = new Vector3(-30, 0, 5);
-		Run("click 10 10", "move 400 395");
+		// What a dead zombie and a dead boss leave.
+		SpawnEnemies waves = Get<GameFlow>("Game Flow").waves[0];
+		Transform grave = UnityEngine.Object.Instantiate(waves.enemyPrefab[0].GetComponent<EnemyHealth>().lootPrefab, new Vector3(-20, 0, 30), Quaternion.identity);
+		Transform gold = UnityEngine.Object.Instantiate(waves.bossPrefab.GetComponent<EnemyHealth>().lootPrefab, new Vector3(-10, 0, 30), Quaternion.identity);
+		Run("click 10 10", "move 500 695");
 		Assert.Equal(201, Bank.credits);
 		Assert.Equal(101, Bank.bio);
 		Assert.False(grave);
-		Run("move 400 445");
+		Run("move 600 695");
 		Assert.Equal(211, Bank.credits);
 		Assert.Equal(111, Bank.bio);
 		Assert.False(gold);
@@ -390,12 +390,13 @@ public class TowerTests : GameTest
 		Assert.Equal(new[] { LootType.Burn }, gun.lootType);
 		Assert.Equal(new[] { LootType.Chill }, Bank.loot);
 
-		// A tower that fills up while the question is open refuses the module; it goes back to the bank.
+		// A tower that fills up while the question is open refuses the module: it leaves the bank and comes back last.
+		Bank.loot = new[] { LootType.Chill, LootType.Poison };
 		Run("key Tab", "button Module", "wait 0.1", "gui Chill", "wait 0.1", "gui Install on Gun lvl.1", "wait 0.1");
 		gun.maxLoot = 1;
 		Run("gui [Y]es", "wait 0.2");
 		Assert.Equal(new[] { LootType.Burn }, gun.lootType);
-		Assert.Equal(new[] { LootType.Chill }, Bank.loot);
+		Assert.Equal(new[] { LootType.Poison, LootType.Chill }, Bank.loot);
 		Run("key Tab", "button Module");
 		Assert.True(Playing("Select Tower"));
 	}

@@ -655,10 +655,6 @@ public class EnemyHealth : MonoBehaviour {
 		currentTickTimer += Time.deltaTime;
 		if (tickTimer < currentTickTimer) {
 			currentTickTimer = 0;
-			// The tower that applied the latest dot gets the kill and the experience.
-			if (TakeDamage (damPerTick, false, transform)) {
-				currentTurretAim.kills ++;
-			}
 			ticksLeft --;
 			if (ticksLeft <= 0) {
 				hasDot = false;
@@ -669,6 +665,10 @@ public class EnemyHealth : MonoBehaviour {
 				currentTurretAim.AddXp (currentHealth);
 			} else {
 				currentTurretAim.AddXp (damPerTick);
+			}
+			// The tower that applied the latest dot gets the kill and the experience.
+			if (TakeDamage (damPerTick, false, transform)) {
+				currentTurretAim.kills ++;
 			}
 		}
 	}
