@@ -124,9 +124,24 @@ public class ScreenTests : GameTest
 		Assert.Equal(new Vector3(0, 50, 0), reset.transform.position);
 
 		Run("button Zoom", "button Sell", "wait 0.1", "gui [Y]es", "wait 0.2");
-		Assert.False(tower);
 		Assert.True(reset.activeSelf);
 		Assert.False(follow.activeSelf);
+		Run("wait 1");
+		Assert.False(tower);
+
+		// A followed tower destroyed by a script that runs after the camera switcher.
+		tower = Get<BuyTower>("Buy Tower").ImportPlace(TowerType.Gun, new Vector3(15, 0, 10), true);
+		Run("wait 0.1", "key Tab", "button Zoom", "wait 0.1");
+		Assert.True(follow.activeSelf);
+		new GameObject("Attacker").AddComponent<Attacker>().tower = tower.GetComponent<TurretAim>();
+		Run("wait 0.1");
+		Assert.True(reset.activeSelf);
+	}
+
+	class Attacker : MonoBehaviour
+	{
+		public TurretAim tower;
+		void Update() { if (tower) tower.TakeDamage(1000, transform); }
 	}
 
 	[Fact]

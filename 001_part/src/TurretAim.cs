@@ -305,7 +305,9 @@ public class TurretAim : MonoBehaviour {
 		if (buildArea) {
 			buildArea.available = true;
 		}
-		Destroy (gameObject);
+		// The ruin lingers a moment, switched off, so that the camera sees where it went.
+		gameObject.SetActive (false);
+		Destroy (gameObject, 1);
 	}
 
 	public void Selected (bool isSelected) {
