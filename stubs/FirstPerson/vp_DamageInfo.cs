@@ -1,16 +1,12 @@
-// Stand-in for the first-person kit's damage info: an amount of damage, its source and originator.
+// Stand-in for the first-person kit's damage info: an amount of damage (its source and originator are not kept).
 using UnityEngine;
 
 public class vp_DamageInfo
 {
 	public float Damage;
-	public Transform Source;
-	public Transform OriginalSource;
 
 	public vp_DamageInfo(float damage, Transform source, Transform originalSource)
 	{
 		Damage = damage;
-		Source = source;
-		OriginalSource = originalSource;
 	}
 }

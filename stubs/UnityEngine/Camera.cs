@@ -6,24 +6,18 @@ namespace UnityEngine
 	public class Camera : Behaviour
 	{
 		public static float PixelsPerUnit = 10f;
-		public float fieldOfView = 60f, orthographicSize = 5f, depth, nearClipPlane = 0.3f, farClipPlane = 1000f;
+		public float fieldOfView = 60f, orthographicSize = 5f;
 		public bool orthographic;
-		public bool isOrthoGraphic { get => orthographic; set => orthographic = value; }
-		public Color backgroundColor = Color.black;
-		public int cullingMask = -1;
-		public float aspect => Screen.width / (float)Screen.height;
+		public bool isOrthoGraphic => orthographic;
 
 		public static Camera main =>
 			Engine.all.ToArray().Where(g => g.Live && g.tag == "MainCamera").Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c != null && c.enabled);
-		public static Camera[] allCameras =>
-			Engine.all.ToArray().Where(g => g.Live).Select(g => g.GetComponent<Camera>()).Where(c => c != null && c.enabled).ToArray();
 
 		public Ray ScreenPointToRay(Vector3 p)
 		{
 			var w = ScreenToWorldPoint(new Vector3(p.x, p.y, 0));
 			return new Ray(w, Vector3.down);
 		}
-		public Ray ViewportPointToRay(Vector3 v) => ScreenPointToRay(ViewportToScreenPoint(v));
 		public Vector3 ScreenToWorldPoint(Vector3 p)
 		{
 			var c = transform.position;
@@ -35,8 +29,6 @@ namespace UnityEngine
 			return new Vector3((w.x - c.x) * PixelsPerUnit + Screen.width / 2f, (w.z - c.z) * PixelsPerUnit + Screen.height / 2f, c.y - w.y);
 		}
 		public Vector3 WorldToViewportPoint(Vector3 w) => ScreenToViewportPoint(WorldToScreenPoint(w));
-		public Vector3 ViewportToWorldPoint(Vector3 v) => ScreenToWorldPoint(ViewportToScreenPoint(v));
-		public Vector3 ViewportToScreenPoint(Vector3 v) => new Vector3(v.x * Screen.width, v.y * Screen.height, v.z);
 		public Vector3 ScreenToViewportPoint(Vector3 p) => new Vector3(p.x / Screen.width, p.y / Screen.height, p.z);
 	}
 }

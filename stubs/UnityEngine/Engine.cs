@@ -10,10 +10,8 @@ namespace UnityEngine
 	public static class Engine
 	{
 		static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
-		static readonly List<string> sceneOrder = new List<string>();
 		internal static readonly List<GameObject> all = new List<GameObject>();
 		internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
-		internal static readonly List<Invocation> invokes = new List<Invocation>();
 		static readonly List<KeyValuePair<Object, double>> pendingDestroy = new List<KeyValuePair<Object, double>>();
 		internal static string pendingLoad;
 		static readonly HashSet<long> touching = new HashSet<long>();
@@ -21,13 +19,7 @@ namespace UnityEngine
 		public static bool Building { get; private set; }
 		public static IEnumerable<GameObject> Objects => all.Where(g => !g.destroyed && !g.IsPrefab).ToList();
 
-		public static void RegisterScene(string name, Action build)
-		{
-			if (!scenes.ContainsKey(name)) sceneOrder.Add(name);
-			scenes[name] = build;
-		}
-		internal static string SceneName(int i) => i >= 0 && i < sceneOrder.Count ? sceneOrder[i] : null;
-		internal static int SceneIndex(string name) => sceneOrder.IndexOf(name);
+		public static void RegisterScene(string name, Action build) => scenes[name] = build;
 
 		public static void LoadScene(string name)
 		{
@@ -36,7 +28,6 @@ namespace UnityEngine
 			foreach (var g in all.ToArray())
 				if (!g.destroyed && g.transform.parentT == null && !g.keep && !g.prefabFlag) Kill(g);
 			Application.loadedLevelName = name;
-			Time.levelStart = Time.t;
 			Building = true;
 			try { build(); }
 			finally { Building = false; }
@@ -64,11 +55,8 @@ namespace UnityEngine
 			foreach (var mb in Behaviours())
 				if (Runs(mb) && !mb.started) { mb.started = true; Send(mb, "Start"); }
 			var list = Behaviours();
-			foreach (var mb in list) if (Runs(mb) && mb.started) Send(mb, "FixedUpdate");
 			foreach (var mb in list) if (Runs(mb) && mb.started) Send(mb, "Update");
 			TickCoroutines();
-			TickInvokes();
-			foreach (var mb in list) if (Runs(mb) && mb.started) Send(mb, "LateUpdate");
 			CheckTriggers();
 			foreach (var mb in Behaviours())
 				if (Runs(mb)) { GUI.BeforeOnGUI(); Send(mb, "OnGUI"); }
@@ -85,7 +73,7 @@ namespace UnityEngine
 				g.destroyed = true;
 				foreach (var c in g.components) c.destroyed = true;
 			}
-			all.Clear(); coroutines.Clear(); invokes.Clear(); pendingDestroy.Clear(); touching.Clear();
+			all.Clear(); coroutines.Clear(); pendingDestroy.Clear(); touching.Clear();
 			pendingLoad = null; Building = false;
 			Time.Reset(); Input.Reset(); GUI.Reset(); Debug.Lines.Clear();
 			Application.quit = false; Application.loadedLevelName = ""; Screen.showCursor = true;
@@ -229,19 +217,6 @@ namespace UnityEngine
 			coroutines.RemoveAll(c => c.done);
 		}
 
-		internal class Invocation { public MonoBehaviour owner; public string method; public double at; public float rate; }
-
-		static void TickInvokes()
-		{
-			foreach (var iv in invokes.ToArray())
-			{
-				if (iv.owner.destroyed) { invokes.Remove(iv); continue; }
-				if (Time.t + 1e-6 < iv.at || !invokes.Contains(iv)) continue;
-				if (iv.rate > 0) iv.at += iv.rate; else invokes.Remove(iv);
-				Send(iv.owner, iv.method);
-			}
-		}
-
 		// ---- triggers ----
 		static void CheckTriggers()
 		{
@@ -284,8 +259,6 @@ namespace UnityEngine
 					if (m.Name == name && !m.IsGenericMethodDefinition && m.GetParameters().Length <= 1) l.Add(m);
 			return cache[(t, name)] = l.ToArray();
 		}
-
-		internal static bool Has(Component c, string name) => c is MonoBehaviour && Methods(c.GetType(), name).Length > 0;
 
 		// Calls the named method on a script (any access level, 0 or 1 parameter); false when it has none.
 		internal static bool Send(Component c, string name, object arg = null, bool withArg = false)

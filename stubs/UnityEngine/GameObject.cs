@@ -25,16 +25,11 @@ namespace UnityEngine
 			Attach(transform);
 			Engine.all.Add(this);
 		}
-		public GameObject(string name, params Type[] components) : this(name)
-		{
-			foreach (var t in components) AddComponent(t);
-		}
 
 		internal void Attach(Component c) { c.gameObject = this; components.Add(c); }
 
 		public bool activeSelf => activeSelfField;
 		public bool activeInHierarchy => activeSelfField && (transform.parentT == null || transform.parentT.gameObject.activeInHierarchy);
-		public bool active { get => activeInHierarchy; set => SetActive(value); }
 		internal bool IsPrefab => prefabFlag || (transform.parentT != null && transform.parentT.gameObject.IsPrefab);
 		internal bool Live => !destroyed && activeInHierarchy && !IsPrefab;
 
@@ -46,15 +41,12 @@ namespace UnityEngine
 			Engine.Refresh(this, before);
 		}
 
-		public bool CompareTag(string t) => tag == t;
-
 		// ---- components ----
 		public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 		public Component AddComponent(Type t)
 		{
 			foreach (RequireComponent r in t.GetCustomAttributes(typeof(RequireComponent), true))
-				foreach (var need in new[] { r.m_Type0, r.m_Type1, r.m_Type2 })
-					if (need != null && !need.IsAbstract && GetComponent(need) == null) AddComponent(need);
+				if (r.m_Type0 != null && !r.m_Type0.IsAbstract && GetComponent(r.m_Type0) == null) AddComponent(r.m_Type0);
 			var c = (Component)Activator.CreateInstance(t, true);
 			Attach(c);
 			if (Live) Engine.Wake(new[] { this });
@@ -67,9 +59,7 @@ namespace UnityEngine
 			return default(T);
 		}
 		public Component GetComponent(Type t) => components.FirstOrDefault(c => t.IsInstanceOfType(c) && !c.destroyed);
-		public Component GetComponent(string type) => components.FirstOrDefault(c => c.GetType().Name == type && !c.destroyed);
 		public T[] GetComponents<T>() => components.Where(c => !c.destroyed).OfType<T>().ToArray();
-		public Component[] GetComponents(Type t) => components.Where(c => t.IsInstanceOfType(c) && !c.destroyed).ToArray();
 
 		IEnumerable<GameObject> Below(bool includeInactive)
 		{
@@ -84,13 +74,7 @@ namespace UnityEngine
 			foreach (var g in Below(includeInactive)) { var c = g.GetComponent<T>(); if (c != null) return c; }
 			return default(T);
 		}
-		public Component GetComponentInChildren(Type t) => Below(false).Select(g => g.GetComponent(t)).FirstOrDefault(c => c != null);
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) => Below(includeInactive).SelectMany(g => g.GetComponents<T>()).ToArray();
-		public T GetComponentInParent<T>()
-		{
-			for (var t = transform; t != null; t = t.parentT) { var c = t.gameObject.GetComponent<T>(); if (c != null) return c; }
-			return default(T);
-		}
 
 		// ---- shortcuts ----
 		public Animation animation => GetComponent<Animation>();
@@ -100,21 +84,11 @@ namespace UnityEngine
 		public Collider collider => GetComponent<Collider>();
 		public Renderer renderer => GetComponent<Renderer>();
 		public ParticleSystem particleSystem => GetComponent<ParticleSystem>();
-		public Rigidbody rigidbody => GetComponent<Rigidbody>();
-		public Camera camera => GetComponent<Camera>();
-		public Light light => GetComponent<Light>();
 
 		// ---- messages ----
 		public void SendMessage(string methodName) => Message(methodName, null, false, SendMessageOptions.RequireReceiver);
 		public void SendMessage(string methodName, object value) => Message(methodName, value, true, SendMessageOptions.RequireReceiver);
-		public void SendMessage(string methodName, object value, SendMessageOptions options) => Message(methodName, value, true, options);
 		public void SendMessage(string methodName, SendMessageOptions options) => Message(methodName, null, false, options);
-		public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			bool any = false;
-			foreach (var g in Below(false).ToList()) any |= g.Deliver(methodName, value, value != null);
-			if (!any && options == SendMessageOptions.RequireReceiver) Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
-		}
 
 		void Message(string name, object value, bool withArg, SendMessageOptions options)
 		{
@@ -145,7 +119,6 @@ namespace UnityEngine
 			}
 			return Engine.all.ToArray().FirstOrDefault(g => g.Live && g.name == name);
 		}
-		public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
 		public static GameObject FindGameObjectWithTag(string tag) => Engine.all.ToArray().FirstOrDefault(g => g.Live && g.tag == tag);
 		public static GameObject[] FindGameObjectsWithTag(string tag) => Engine.all.ToArray().Where(g => g.Live && g.tag == tag).ToArray();
 	}

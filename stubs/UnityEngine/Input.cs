@@ -11,47 +11,33 @@ namespace UnityEngine
 		public int fingerId;
 		public Vector2 position;
 		public Vector2 deltaPosition;
-		public float deltaTime;
-		public int tapCount;
 		public TouchPhase phase;
-		public Touch(TouchPhase phase, Vector2 position, Vector2 deltaPosition = default, int fingerId = 0)
-		{
-			this.phase = phase; this.position = position; this.deltaPosition = deltaPosition; this.fingerId = fingerId;
-			deltaTime = 0; tapCount = 1;
-		}
 	}
 
 	public enum KeyCode
 	{
-		None = 0, Backspace = 8, Tab = 9, Clear = 12, Return = 13, Pause = 19, Escape = 27, Space = 32,
-		Quote = 39, Comma = 44, Minus = 45, Period = 46, Slash = 47,
+		None = 0, Tab = 9, Return = 13, Escape = 27, Space = 32,
 		Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-		Semicolon = 59, Equals = 61, LeftBracket = 91, Backslash = 92, RightBracket = 93, BackQuote = 96,
 		A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-		Delete = 127,
-		Keypad0 = 256, Keypad1, Keypad2, Keypad3, Keypad4, Keypad5, Keypad6, Keypad7, Keypad8, Keypad9,
-		KeypadPeriod, KeypadDivide, KeypadMultiply, KeypadMinus, KeypadPlus, KeypadEnter, KeypadEquals,
-		UpArrow = 273, DownArrow, RightArrow, LeftArrow, Insert, Home, End, PageUp, PageDown,
-		F1 = 282, F2, F3, F4, F5, F6, F7, F8, F9, F10, F11, F12,
-		RightShift = 303, LeftShift, RightControl, LeftControl, RightAlt, LeftAlt,
-		Mouse0 = 323, Mouse1, Mouse2, Mouse3, Mouse4, Mouse5, Mouse6
+		Keypad0 = 256, Keypad1, Keypad2, Keypad3, Keypad4, Keypad5, Keypad6, Keypad7, Keypad8, Keypad9, KeypadEnter = 271,
+		UpArrow = 273, DownArrow, RightArrow, LeftArrow, Home = 278, PageUp = 280, PageDown,
+		Mouse0 = 323, Mouse1, Mouse2
 	}
 
 	public static class Input
 	{
 		static readonly HashSet<KeyCode> keyDown = new HashSet<KeyCode>(), keyHeld = new HashSet<KeyCode>(), keyUp = new HashSet<KeyCode>(), keyNextUp = new HashSet<KeyCode>();
-		static readonly HashSet<string> btnDown = new HashSet<string>(), btnHeld = new HashSet<string>(), btnUp = new HashSet<string>(), btnNextUp = new HashSet<string>();
+		static readonly HashSet<string> btnDown = new HashSet<string>();
 		static readonly bool[] mDown = new bool[3], mHeld = new bool[3], mUp = new bool[3], mNextUp = new bool[3];
 		static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 		static Touch[] touchList = new Touch[0];
 		static readonly Dictionary<int, Vector2> lastTouch = new Dictionary<int, Vector2>();
 
 		public static Vector3 mousePosition { get; private set; }
-		public static bool multiTouchEnabled = true;
 
 		// ---- host setters ----
 		public static void HostKey(KeyCode k) { keyDown.Add(k); keyHeld.Add(k); keyNextUp.Add(k); }
-		public static void HostButton(string b) { btnDown.Add(b); btnHeld.Add(b); btnNextUp.Add(b); }
+		public static void HostButton(string b) => btnDown.Add(b);
 		public static void HostAxis(string name, float v) => axes[name] = v;
 		// A moved touch's deltaPosition is its change since that finger's last touch, as the engine reports it.
 		public static void HostTouches(Touch[] t)
@@ -82,9 +68,7 @@ namespace UnityEngine
 			keyDown.Clear(); keyUp.Clear();
 			foreach (var k in keyNextUp) { keyUp.Add(k); keyHeld.Remove(k); }
 			keyNextUp.Clear();
-			btnDown.Clear(); btnUp.Clear();
-			foreach (var b in btnNextUp) { btnUp.Add(b); btnHeld.Remove(b); }
-			btnNextUp.Clear();
+			btnDown.Clear();
 			for (int i = 0; i < 3; i++)
 			{
 				mDown[i] = false;
@@ -98,7 +82,7 @@ namespace UnityEngine
 		internal static void Reset()
 		{
 			EndFrame(); EndFrame();
-			keyHeld.Clear(); btnHeld.Clear(); axes.Clear(); lastTouch.Clear();
+			keyHeld.Clear(); axes.Clear(); lastTouch.Clear();
 			for (int i = 0; i < 3; i++) mHeld[i] = false;
 			mousePosition = Vector3.zero;
 		}
@@ -107,8 +91,6 @@ namespace UnityEngine
 		public static bool GetKey(KeyCode k) => keyHeld.Contains(k) || (k >= KeyCode.Mouse0 && k <= KeyCode.Mouse2 && mHeld[k - KeyCode.Mouse0]);
 		public static bool GetKeyDown(KeyCode k) => keyDown.Contains(k) || (k >= KeyCode.Mouse0 && k <= KeyCode.Mouse2 && mDown[k - KeyCode.Mouse0]);
 		public static bool GetKeyUp(KeyCode k) => keyUp.Contains(k) || (k >= KeyCode.Mouse0 && k <= KeyCode.Mouse2 && mUp[k - KeyCode.Mouse0]);
-		public static bool GetKey(string name) => GetKey(Key(name));
-		public static bool GetKeyDown(string name) => GetKeyDown(Key(name));
 		public static bool GetKeyUp(string name) => GetKeyUp(Key(name));
 
 		// Key names as the engine spells them: "a", "1", "escape", "space", "left shift", "up", "[1]".
@@ -132,18 +114,11 @@ namespace UnityEngine
 			return Enum.TryParse(n.Replace(" ", ""), true, out k) ? k : KeyCode.None;
 		}
 
-		public static bool GetButton(string name) => btnHeld.Contains(name);
 		public static bool GetButtonDown(string name) => btnDown.Contains(name);
-		public static bool GetButtonUp(string name) => btnUp.Contains(name);
 		public static float GetAxis(string name) { float v; return axes.TryGetValue(name, out v) ? v : 0f; }
-		public static float GetAxisRaw(string name) => GetAxis(name);
 
-		public static bool GetMouseButton(int b) => b >= 0 && b < 3 && mHeld[b];
 		public static bool GetMouseButtonDown(int b) => b >= 0 && b < 3 && mDown[b];
 		public static bool GetMouseButtonUp(int b) => b >= 0 && b < 3 && mUp[b];
-
-		public static bool anyKey => keyHeld.Count > 0 || btnHeld.Count > 0 || mHeld[0] || mHeld[1] || mHeld[2];
-		public static bool anyKeyDown => keyDown.Count > 0 || btnDown.Count > 0 || mDown[0] || mDown[1] || mDown[2];
 
 		public static Touch[] touches => (Touch[])touchList.Clone();
 		public static int touchCount => touchList.Length;

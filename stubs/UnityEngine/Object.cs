@@ -1,8 +1,7 @@
-// Stand-in for the Unity engine: Object (identity, destroyed-as-null, Instantiate, Destroy, Find).
+// Stand-in for the Unity engine: Object (identity, destroyed-as-null, Instantiate, Destroy).
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Linq;
 using System.Reflection;
 
 namespace UnityEngine
@@ -15,7 +14,6 @@ namespace UnityEngine
 		string objName = "";
 
 		public virtual string name { get => objName; set => objName = value; }
-		public int GetInstanceID() => id;
 		public override string ToString() => name + " (" + GetType().FullName + ")";
 
 		static bool IsNull(Object o) => o is null || o.destroyed;
@@ -31,8 +29,6 @@ namespace UnityEngine
 		public override int GetHashCode() => id;
 
 		// ---- Instantiate ----
-		public static Object Instantiate(Object original) => Clone(original, false, default, default);
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Clone(original, true, position, rotation);
 		public static T Instantiate<T>(T original) where T : Object => (T)Clone(original, false, default, default);
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Clone(original, true, position, rotation);
 
@@ -128,31 +124,11 @@ namespace UnityEngine
 			if (IsNull(obj)) return;
 			Engine.AddDestroy(obj, t);
 		}
-		public static void DestroyImmediate(Object obj) => Engine.Kill(obj);
 		public static void DontDestroyOnLoad(Object target)
 		{
 			var g = target as GameObject ?? (target as Component)?.gameObject;
 			if (g != null) g.transform.root.gameObject.keep = true;
 		}
-
-		// ---- Find ----
-		static IEnumerable<Object> Live(Type t)
-		{
-			foreach (var g in Engine.all.ToArray())
-			{
-				if (!g.Live) continue;
-				if (t.IsInstanceOfType(g)) yield return g;
-				foreach (var c in g.components.ToArray()) if (t.IsInstanceOfType(c)) yield return c;
-			}
-		}
-		public static Object FindObjectOfType(Type type) => Live(type).FirstOrDefault();
-		public static Object[] FindObjectsOfType(Type type) => Live(type).ToArray();
-		public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
-		public static T[] FindObjectsOfType<T>() where T : Object => Live(typeof(T)).Cast<T>().ToArray();
 	}
 
-	public class ScriptableObject : Object
-	{
-		public static T CreateInstance<T>() where T : ScriptableObject, new() => new T();
-	}
 }
