@@ -26,16 +26,21 @@ public static class Scenes
 		return Make(name, parent, tag).AddComponent<T>();
 	}
 
-	static void MainCamera(Vector3 position)
+	// The cameras look straight down from this height, clear of the map's tumble and within the scripts' 100-unit rays.
+	const float CameraHeight = 80;
+
+	static GameObject MainCamera(string name = "Main Camera", Transform parent = null)
 	{
-		GameObject cam = Make("Main Camera", null, "MainCamera");
+		GameObject cam = Make(name, parent, "MainCamera");
 		cam.AddComponent<Camera>();
-		cam.transform.position = position;
+		cam.transform.localPosition = new Vector3(0, CameraHeight, 0);
+		cam.transform.rotation = Quaternion.Euler(90, 0, 0);
+		return cam;
 	}
 
 	public static void BuildStart()
 	{
-		MainCamera(new Vector3(0, 50, 0));
+		MainCamera();
 		Make<ExportData>("Export Data", null, "ExportData");
 		StarterMenu starterMenu = Make<StarterMenu>("Starter Menu");
 		LoadLevel loadLevel = Make<LoadLevel>("Load Level");
@@ -63,7 +68,7 @@ public static class Scenes
 
 	public static void BuildLevel1()
 	{
-		MainCamera(new Vector3(0, 50, 0));
+		MainCamera();
 		MakeExportData makeExportData = Make<MakeExportData>("Make Export Data");
 		makeExportData.exportDataPrefab = Prefab("Export Data", "ExportData").transform;
 		makeExportData.exportDataPrefab.gameObject.AddComponent<ExportData>();
@@ -87,17 +92,20 @@ public static class Scenes
 
 	// Level1's map side: mission markers, locations to win and build on, the buildings, the unlocking
 	// windows, the stories of each mission, and a trigger that shows a message to the player.
-	// Map places, (x, z) on the ground under the camera; screen pixel = (700 + 10x, 395 + 10z) while the map is home.
+	// Map places, (x, z) in units from the view's centre once the map has settled in front of the camera:
+	// screen pixel = (700 + 10x, 395 + 10z), in any zone.
 	static readonly Vector2[] mapLocations = {
-		new Vector2(-55, -20), new Vector2(-45, -5), new Vector2(-55, 10), new Vector2(-40, 22), new Vector2(-25, 5),
-		new Vector2(-10, -15), new Vector2(0, 0), new Vector2(-5, 20), new Vector2(15, 15), new Vector2(20, -10),
-		new Vector2(45, 5) };
+		new Vector2(-40, -14), new Vector2(-32, -4), new Vector2(-38, 8), new Vector2(-28, 17), new Vector2(-18, 4),
+		new Vector2(-8, -10), new Vector2(0, 0), new Vector2(-6, 14), new Vector2(10, 10), new Vector2(14, -8),
+		new Vector2(30, 4) };
 	static readonly string[] buildingNames = { "Construction", "Engineer", "Soldier", "Research" };
 
+	// A part of the map at map place (x, z), y above the map. SlideInOut settles the map turned half round
+	// (endingAngleUp 180), so its own x and z run against the screen's.
 	static GameObject MapPart(string name, Transform parent, string tag, float x, float y, float z, float size)
 	{
 		GameObject go = Make(name, parent, tag);
-		go.transform.localPosition = new Vector3(x, y, z);
+		go.transform.localPosition = new Vector3(-x, y, -z);
 		go.AddComponent<Renderer>();
 		go.AddComponent<BoxCollider>().size = new Vector3(size, 2, size);
 		return go;
@@ -105,22 +113,19 @@ public static class Scenes
 
 	static void BuildMap(GameFlow gameFlow)
 	{
-		// The map lies above the battlefield, so its markers take the clicks while it is home.
-		// GameFlow's first toggle (StartMission) sends it to its destination, out of view; the end story brings it home.
-		Vector3 home = new Vector3(0, 10, 0);
+		// The map rests out of view at its origin. GameFlow toggles it in front of the main camera (its
+		// destination) when the level starts and after a mission; choosing a mission sends it back.
 		Transform origin = Make("Map Origin").transform;
-		origin.position = home;
+		origin.position = new Vector3(0, CameraHeight - 8, 1000);
 		Make("Map Starting Point");
 		Make("Map Stoping Point");
-		Transform away = Make("Map Destination").transform;
-		away.position = new Vector3(0, 10, 1000);
 
 		GameObject map = Make("Map");
 		MapControl mapControl = map.AddComponent<MapControl>();
 		mapControl.repeatableMission = new Material { name = "Repeatable Mission" };
 		SlideInOut slide = map.AddComponent<SlideInOut>();
 		slide.origin = origin;
-		slide.destination = away;
+		slide.destination = GameObject.Find("Main Camera").transform;
 		Make("Show Map Sound", map.transform).AddComponent<AudioSource>();
 		Sound("Construct Sound Hammer", map.transform);
 		Sound("Construct Sound Saw", map.transform);
@@ -138,10 +143,10 @@ public static class Scenes
 		}
 		Transform buildings = Make("Buildings", map.transform).transform;
 		for (int i = 0; i < buildingNames.Length; i++)
-			MapPart(buildingNames[i], buildings, "Building", -30 + 10 * i, 0, -33, 3);
-		MapPart("Mission Unlocking", map.transform, "Unlocking", 55, 0, 30, 4);
-		MapPart("Event", map.transform, "Event", 60, 0, -33, 3);
-		map.transform.position = home;   // built at the world's origin, so its children's places are their map places
+			MapPart(buildingNames[i], buildings, "Building", -20 + 10 * i, 0, -26, 3);
+		MapPart("Mission Unlocking", map.transform, "Unlocking", 36, 0, 22, 4);
+		MapPart("Event", map.transform, "Event", 38, 0, -24, 3);
+		map.transform.position = origin.position;   // built at the world's origin, so its children keep their places on it
 
 		GameObject infoMap = Make("Info Map");
 		infoMap.transform.position = new Vector3(0.02f, 0.98f, 0);
@@ -188,7 +193,7 @@ public static class Scenes
 		player.transform.localPosition = Vector3.zero;
 		player.AddComponent<BoxCollider>();
 		DisplayMessage drop = Make<DisplayMessage>("Supply Drop");
-		drop.transform.position = new Vector3(30, 50, 0);
+		drop.transform.position = new Vector3(30, CameraHeight, 0);
 		BoxCollider trigger = drop.gameObject.AddComponent<BoxCollider>();
 		trigger.isTrigger = true;
 		trigger.size = new Vector3(4, 4, 4);
@@ -606,18 +611,19 @@ public static class Scenes
 		cam.AddComponent<PinchZoom>();
 		cam.AddComponent<TouchDrag>();
 
-		// Rig 0 goes back to the zone's reset place, rig 1 follows the selected tower.
+		// Rig 0, the main camera, goes back to the zone's reset place; rig 1 follows the selected tower with its own camera.
 		SimpleActivatorMenu switcher = Make<SimpleActivatorMenu>("Camera Switcher (Mobile)");
 		GameObject followRig = Make("Follow Camera", switcher.transform);
 		followRig.AddComponent<AutoCam>();
+		MainCamera("Follow Camera View", followRig.transform);
 		followRig.SetActive(false);
-		switcher.objects = new GameObject[] { Make("Reset Camera", switcher.transform), followRig };
+		switcher.objects = new GameObject[] { cam, followRig };
 		Transform places = Make("Camera Reset Positions").transform;
 		gameFlow.camResetPositions = new Transform[3];
 		for (int i = 0; i < 3; i++)
 		{
 			gameFlow.camResetPositions[i] = Make("Camera Zone " + i, places).transform;
-			gameFlow.camResetPositions[i].position = new Vector3(i * 100, 50, 0);
+			gameFlow.camResetPositions[i].position = new Vector3(i * 100, CameraHeight, 0);
 			gameFlow.camResetPositions[i].rotation = Quaternion.Euler(90, 0, 0);
 		}
 		Transform buttons = Make("Camera Buttons").transform;

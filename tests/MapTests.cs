@@ -5,9 +5,9 @@ using Xunit;
 
 public class MapTests : GameTest
 {
-	// Camera at (0,50,0): world (x, z) is screen (700 + 10x, 395 + 10z).
-	const string Marker1 = "150 225", Marker2 = "250 375", Location1 = "150 195", Location2 = "250 345";
-	const string Construction = "400 65", Engineer = "500 65", Unlocking = "1250 695", EventSpot = "1300 65";
+	// The map settled in front of the camera: map place (x, z) is screen (700 + 10x, 395 + 10z).
+	const string Marker1 = "300 285", Marker2 = "380 385", Location1 = "300 255", Location2 = "380 355";
+	const string Construction = "500 135", Engineer = "600 135", Unlocking = "1060 615", EventSpot = "1080 155";
 
 	static Bank Bank => Object("Bank").GetComponent<Bank>();
 	static GameFlow Flow => Object("Game Flow").GetComponent<GameFlow>();
@@ -16,10 +16,11 @@ public class MapTests : GameTest
 	static Transform Place(int n) => Map.transform.Find("Locations/" + n);
 	static ExportData Saved() => new GameObject("Read").AddComponent<ExportData>();
 
+	// Level1 with the map settled in view.
 	static void Load()
 	{
 		Engine.LoadScene("Level1");
-		Run("wait 0.1");
+		Run("wait 8");
 	}
 
 	// Drags the building at the screen point onto another point and lets go.
@@ -28,8 +29,21 @@ public class MapTests : GameTest
 		return Run("down " + building, "move " + to, "up " + to, "show");
 	}
 
+	// The map back in view after a mission: the next mission, a building on won ground and the Event answer.
+	static void MapAnswersAgain()
+	{
+		Run("wait 8");
+		Assert.Contains("Start mission 2 ?", Run("click " + Marker2, "show"));
+		Run("gui [N]o", "wait 0.2");
+		Assert.Contains("Buildtime", Drag(Construction, Location1));
+		Run("gui [N]o", "wait 0.2");
+		float credits = Bank.credits;
+		Run("click " + EventSpot);
+		Assert.Equal(credits + 10000, Bank.credits);
+	}
+
 	[Fact]
-	public void ChoosingMissionOneShowsItsStartStoryThenItsWavesBegin()
+	public void ChoosingMissionOneShowsItsStartStoryThenItsWavesBeginAndTheMapComesBackAfterIt()
 	{
 		Load();
 		Assert.Contains("Start mission 1 ?", Run("click " + Marker1, "show"));
@@ -43,6 +57,15 @@ public class MapTests : GameTest
 		Assert.False(Object("Story 1 Start").activeSelf);
 		Assert.True(Flow.waves[0].gameObject.activeSelf);
 		Assert.False(Flow.waves[1].gameObject.activeSelf);
+
+		// Won through its waves: its end story clicked through brings the map back.
+		Assert.Contains(" Mission 1: completed", Run("wait 90", "show"));
+		Run("gui button", "gui button");
+		MapAnswersAgain();
+		// Lost: the map comes back the same way.
+		Run("click " + Marker2, "gui [Y]es", "wait 0.2", "gui button", "gui button", "wait 0.1", "send Game Flow LoseMission");
+		Assert.EndsWith("Mission 2 lost!", Object("Log").GetComponent<Log>().text);
+		MapAnswersAgain();
 	}
 
 	[Fact]
@@ -67,7 +90,7 @@ public class MapTests : GameTest
 		Run("gui [Y]es", "wait 0.2");
 
 		Transform building = Place(2).Find("Construction(Clone)");
-		Assert.Equal(Place(2).position, building.position);
+		Assert.InRange(Vector3.Distance(Place(2).position, building.position), 0, 0.2f);
 		Assert.Equal(Vector3.one / 2, building.localScale);
 		Assert.Equal("Untagged", building.gameObject.tag);
 		Assert.False(Place(2).Find("Blank").gameObject.activeSelf);
@@ -221,7 +244,7 @@ public class MapTests : GameTest
 		Assert.False(Object("Story 3 End").activeSelf);
 		Assert.False(Flow.waves[2].gameObject.activeSelf);
 		Assert.Equal("Level1", Application.loadedLevelName);
-		Assert.False(Map.GetComponent<SlideInOut>().OnScreen());
+		Assert.True(Map.GetComponent<SlideInOut>().OnScreen());
 	}
 
 	[Fact]
@@ -247,11 +270,11 @@ public class MapTests : GameTest
 		Transform cam = Object("Main Camera").transform;
 		ExportData data = GameObject.FindGameObjectWithTag("ExportData").GetComponent<ExportData>();
 		Run("wait 0.1");
-		cam.position = new Vector3(30, 50, 0);
+		cam.position = new Vector3(30, 80, 0);
 		Run("wait 0.1");
-		cam.position = new Vector3(0, 50, 0);
+		cam.position = new Vector3(0, 80, 0);
 		Run("wait 0.1");
-		cam.position = new Vector3(30, 50, 0);
+		cam.position = new Vector3(30, 80, 0);
 		Run("wait 5");
 		Assert.Equal(1, data.feats);
 		Assert.Equal(700, data.credits);

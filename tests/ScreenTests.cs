@@ -25,13 +25,15 @@ public class ScreenTests : GameTest
 	{
 		Engine.LoadScene("Level1");
 		Camera cam = Camera.main;
-		Run("axis Horizontal 1", "wait 0.5");
+		Run("wait 0.1", "axis Horizontal 1", "wait 0.5");
 		float first = cam.transform.position.x;
 		Run("wait 0.5");
 		Assert.Equal(1.056f, first, 2);
 		Assert.True(cam.transform.position.x - first > 2 * first);
 		Run("axis Horizontal 0", "wait 0.1", "axis Vertical -1", "wait 0.5", "axis Vertical 0");
 		Assert.Equal(-1.056f, cam.transform.position.z, 2);
+		Run("button Home");
+		Assert.Equal(new Vector3(0, 80, 0), cam.transform.position);
 
 		Run("axis Mouse ScrollWheel 0.1", "wait 0.02", "axis Mouse ScrollWheel 0");
 		Assert.Equal(55f, cam.fieldOfView, 3);
@@ -41,6 +43,15 @@ public class ScreenTests : GameTest
 		Assert.Equal(10f, cam.fieldOfView);
 		Run("axis Mouse ScrollWheel -2", "wait 0.02", "axis Mouse ScrollWheel 0");
 		Assert.Equal(90f, cam.fieldOfView);
+
+		// Mission 6 (marker at map place (-8, -7)) moves the view to zone 1, whose spots take a tower at their pixels.
+		Run("send Map FinishedLocation 4", "wait 8", "click 620 325", "gui [Y]es", "wait 0.2");
+		Assert.Equal(new Vector3(100, 80, 0), cam.transform.position);
+		Get<Bank>("Bank").credits = 100;
+		Run("gui button", "gui button", "wait 6", "gui Gun", "move 850 495", "up 850 495", "wait 0.1");
+		TurretAim tower = Object("Towers").transform.GetChild(0).GetComponent<TurretAim>();
+		Assert.Equal(new Vector3(115, 0, 10), tower.transform.position);
+		Assert.Equal(1, tower.zone);
 	}
 
 	[Fact]
@@ -59,39 +70,42 @@ public class ScreenTests : GameTest
 	}
 
 	[Fact]
-	public void MapSlidesInFrontOfItsDestinationAndBackHomeResettingTheCamera()
+	public void MapSlidesInFrontOfTheCameraAndBackOutToItsOriginResettingTheCamera()
 	{
 		Engine.LoadScene("Level1");
 		Transform map = Object("Map").transform;
 		SlideInOut slide = map.GetComponent<SlideInOut>();
-		Random.HostSeed(1);
-		Run("wait 0.1", "button Zoom", "send Map ToggleMap");
-		Assert.True(Object("Reset Camera").activeSelf);
-		Assert.True(Object("Show Map Sound").activeSelf);
-		Run("wait 2");
-		Assert.InRange(Vector3.Distance(new Vector3(0, 10, 1008), map.position), 0.1f, 18);
-		Run("wait 2.1");
+		Vector3 origin = Object("Map Origin").transform.position;
+		Assert.Equal(origin, map.position);
+		// The level's start brings it in; settled, it lies flat 8 units in front of the camera, turned half round.
+		Run("wait 0.1");
 		Assert.True(slide.OnScreen());
-		Assert.InRange(Vector3.Distance(new Vector3(0, 10, 1008), map.position), 0, 0.01f);
+		Assert.True(Object("Show Map Sound").activeSelf);
+		Run("wait 8");
+		Assert.InRange(Vector3.Distance(new Vector3(0, 72, 0), map.position), 0, 0.01f);
+		Assert.InRange(Vector3.Distance(new Vector3(38, 72, -24), Object("Event").transform.position), 0, 0.6f);
 		Quaternion wobble = map.rotation;
 		Run("wait 1");
 		Assert.True(slide.slideIntoView);
-		Assert.InRange(Vector3.Distance(new Vector3(0, 10, 1008), map.position), 0, 0.01f);
 		Assert.False(wobble == map.rotation);
 
-		Run("send Map ToggleMap", "wait 2");
+		// Sent away from the follow rig: the main camera comes back first.
+		Run("button Zoom", "send Map ToggleMap");
+		Assert.True(Object("Main Camera").activeSelf);
+		Assert.False(Object("Follow Camera").activeSelf);
+		Run("wait 2");
 		Assert.InRange(map.position.z, 100, 900);
 		Run("wait 2.1");
 		Assert.False(slide.OnScreen());
 		Assert.False(slide.slideIntoView);
-		Assert.InRange(Vector3.Distance(Vector3.up * 10, map.position), 0, 0.01f);
+		Assert.InRange(Vector3.Distance(origin, map.position), 0, 0.01f);
 	}
 
 	[Fact]
 	public void TouchDragMovesDragableAndMovableObjectsOnly()
 	{
 		Engine.LoadScene("Level1");
-		Run("wait 0.1", "touch Began 500 295", "touch Moved 600 395", "touch Moved 650 445", "touch Ended 650 445");
+		Run("wait 8", "touch Began 500 295", "touch Moved 600 395", "touch Moved 650 445", "touch Ended 650 445");
 		Assert.Equal(new Vector3(-5, 0.5f, 5), Object("Supply Crate").transform.position);
 		Run("touch Moved 400 295", "touch Began 450 295", "touch Moved 300 195", "touch Ended 300 195");
 		Assert.Equal(new Vector3(-5, 0.5f, 5), Object("Supply Crate").transform.position);
@@ -104,27 +118,26 @@ public class ScreenTests : GameTest
 	public void ZoomCyclesRigsFollowingTheSelectedTowerAndHomeOrSellingItGoesBack()
 	{
 		Engine.LoadScene("Level1");
-		Transform tower = Get<BuyTower>("Buy Tower").ImportPlace(TowerType.Gun, new Vector3(15, 0, 10), true);
-		GameObject reset = Object("Reset Camera"), follow = Object("Follow Camera");
-		Run("wait 0.1", "button Zoom", "wait 0.1");
+		GameObject main = Object("Main Camera"), follow = Object("Follow Camera");
+		Run("wait 8", "button Zoom", "wait 0.1");
 		Assert.True(follow.activeSelf);
-		Assert.False(reset.activeSelf);
-		Assert.Equal(Vector3.zero, follow.transform.position);
+		Assert.False(main.activeSelf);
 		Run("button Zoom");
-		Assert.True(reset.activeSelf);
+		Assert.True(main.activeSelf);
 		Assert.False(follow.activeSelf);
-		Assert.Equal(new Vector3(0, 50, 0), reset.transform.position);
 
-		Run("key Tab", "button Zoom", "wait 0.1");
+		// A gun bought and placed on the spot at (15, 10), selected, followed: its own camera looks down on it.
+		Get<Bank>("Bank").credits = 100;
+		Run("gui Gun", "click 850 495", "key Tab", "button Zoom", "wait 0.1");
+		Transform tower = Object("Towers").transform.GetChild(0);
 		Assert.True(follow.activeSelf);
-		Assert.Equal(tower.position, follow.transform.position);
-		reset.transform.position = Vector3.one;
-		Run("button Home");
-		Assert.True(reset.activeSelf);
-		Assert.Equal(new Vector3(0, 50, 0), reset.transform.position);
+		Assert.Same(Camera.main, Object("Follow Camera View").GetComponent<Camera>());
+		Assert.Equal(tower.position + new Vector3(0, 80, 0), Camera.main.transform.position);
+		Run("button Exit", "click 700 395");
+		Assert.True(tower.GetComponent<TurretAim>().selected);
 
-		Run("button Zoom", "button Sell", "wait 0.1", "gui [Y]es", "wait 0.2");
-		Assert.True(reset.activeSelf);
+		Run("button Zoom", "button Zoom", "button Sell", "wait 0.1", "gui [Y]es", "wait 0.2");
+		Assert.True(main.activeSelf);
 		Assert.False(follow.activeSelf);
 		Run("wait 1");
 		Assert.False(tower);
@@ -135,7 +148,7 @@ public class ScreenTests : GameTest
 		Assert.True(follow.activeSelf);
 		new GameObject("Attacker").AddComponent<Attacker>().tower = tower.GetComponent<TurretAim>();
 		Run("wait 0.1");
-		Assert.True(reset.activeSelf);
+		Assert.True(main.activeSelf);
 	}
 
 	class Attacker : MonoBehaviour
@@ -149,7 +162,7 @@ public class ScreenTests : GameTest
 	{
 		Engine.LoadScene("Level1");
 		Transform mark = Object("Go To Location").transform;
-		Run("wait 0.1", "click 600 200", "click 800 300");
+		Run("wait 8", "click 600 200", "click 800 300");
 		Assert.Equal(Vector3.zero, mark.position);
 		Vector3 vehicle = Camera.main.WorldToScreenPoint(Object("Vehicle").transform.position);
 		Run("click " + (int)vehicle.x + " " + (int)vehicle.y, "click 800 300");

@@ -45,6 +45,12 @@ public class GameFlow : MonoBehaviour {
 		buyTower.SetBuildZone (buildZones[GetZone ()]);
 	}
 
+	// The map comes into view once the level stands, when every script has started.
+	IEnumerator Start () {
+		yield return null;
+		slideInOut.ToggleMap ();
+	}
+
 	private void Import (ExportData data) {
 		bank.startingCredits = data.credits;
 		bank.bio = data.bio;
