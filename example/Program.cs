@@ -50,7 +50,7 @@ public static class Host
 				int n = p.Length - 2;
 				while (n > 1 && GameObject.Find(string.Join(" ", p.Skip(1).Take(n))) == null) n--;
 				GameObject target = GameObject.Find(string.Join(" ", p.Skip(1).Take(n)));
-				if (target == null) output.WriteLine("No object " + p[1]);
+				if (target == null) output.WriteLine("No object " + string.Join(" ", p.Skip(1).Take(p.Length - 2)));
 				else if (p.Length > n + 2) target.SendMessage(p[n + 1], string.Join(" ", p.Skip(n + 2)));
 				else target.SendMessage(p[n + 1]);
 				break;

@@ -1,5 +1,5 @@
 // The scenes, built in code the way the engine would load them, with blank placeholders for
-// art and sound: "Start" (the menu) and "Level1" (the map and the missions).
+// art and sound: "Start" (the menu), "Level1" (the map and the missions) and "Samples" (the sample scripts).
 using System;
 using System.Reflection;
 using UnityEngine;
@@ -10,6 +10,7 @@ public static class Scenes
 	{
 		Engine.RegisterScene("Start", BuildStart);
 		Engine.RegisterScene("Level1", BuildLevel1);
+		Engine.RegisterScene("Samples", BuildSamples);
 	}
 
 	// A new object in the scene being built, under parent when one is given.
@@ -41,7 +42,7 @@ public static class Scenes
 	public static void BuildStart()
 	{
 		MainCamera();
-		Make<ExportData>("Export Data", null, "ExportData");
+		ExportDataMaker();
 		StarterMenu starterMenu = Make<StarterMenu>("Starter Menu");
 		LoadLevel loadLevel = Make<LoadLevel>("Load Level");
 		loadLevel.loadlevelEffect = Make("Load Level Effect", loadLevel.transform).transform;
@@ -60,6 +61,14 @@ public static class Scenes
 		dateChecker.setActive = false;
 	}
 
+	// Makes the one "Export Data" that DontDestroyOnLoad keeps, when none exists yet.
+	static void ExportDataMaker()
+	{
+		MakeExportData makeExportData = Make<MakeExportData>("Make Export Data");
+		makeExportData.exportDataPrefab = Prefab("Export Data", "ExportData").transform;
+		makeExportData.exportDataPrefab.gameObject.AddComponent<ExportData>();
+	}
+
 	// A prefab: kept out of the scene until the scripts clone it.
 	public static GameObject Prefab(string name, string tag = null)
 	{
@@ -69,10 +78,12 @@ public static class Scenes
 	public static void BuildLevel1()
 	{
 		MainCamera();
-		MakeExportData makeExportData = Make<MakeExportData>("Make Export Data");
-		makeExportData.exportDataPrefab = Prefab("Export Data", "ExportData").transform;
-		makeExportData.exportDataPrefab.gameObject.AddComponent<ExportData>();
-		Make<Bank>("Bank").gameObject.AddComponent<AudioSource>();
+		ExportDataMaker();
+		Bank bank = Make<Bank>("Bank");
+		bank.loot = new LootType[] { LootType.Burn, LootType.Chill, LootType.Poison };
+		AudioSource bankSound = bank.gameObject.AddComponent<AudioSource>();
+		bankSound.clip = new AudioClip();
+		bankSound.playOnAwake = false;
 		Make<GUIText>("Log").gameObject.AddComponent<Log>();
 		Make<ConfirmBox>("Confirm Box");
 		GameObject quit = Make("Quit To Menu");
@@ -88,6 +99,20 @@ public static class Scenes
 		BuildMissions(gameFlow);
 		BuildTowers(gameFlow);
 		BuildScreen(gameFlow);
+	}
+
+	// The sample and test scripts: three GUI windows, a ping-pong clip, a turret played from the keys, a punch.
+	public static void BuildSamples()
+	{
+		Make<RadioactiveGUITest2>("GUI Sample");
+		TestAnimation sample = Make<TestAnimation>("Sample");
+		sample.gameObject.AddComponent<Animation>();
+		sample.animationName = "Idle";
+		Animation turret = Make<Animation>("SciencePoliceTurret");
+		foreach (string clip in new[] { "TurretActivate", "TurretDeactivate", "SlowFire", "FastFire" })
+			turret[clip].clip.length = 1;
+		Make<TestAnimationScript>("Turret Keys");
+		Make<Animator>("Puncher").gameObject.AddComponent<Punch>();
 	}
 
 	// Level1's map side: mission markers, locations to win and build on, the buildings, the unlocking
@@ -253,9 +278,23 @@ public static class Scenes
 		EnemyHealth zombie = EnemyPrefab("Zombie", 100, 0, 5, grave);
 		EnemyHealth orc = EnemyPrefab("Orc", 150, 100, 4, gold);
 		EnemyHealth boss = EnemyPrefab("Boss", 2000, 1000, 3, gold);
-		zombie.minionsPrefab = orc.minionsPrefab = spawn.transform;
+		// The other kinds, named apart from SpawnEnemies.SoundControl's cases: an eater of corpses, a screamer, a
+		// resurrecter and one that lets minions out as it walks.
+		EnemyHealth feeder = EnemyPrefab("Carrion Feeder", 120, 0, 5, grave);
+		feeder.eater = feeder.regenWhileEat = feeder.spawnAfterEat = feeder.enrageAfterEat = true;
+		EnemyHealth howler = EnemyPrefab("Howler", 80, 0, 5, grave);
+		howler.screamer = howler.screamEarly = true;
+		EnemyHealth revenant = EnemyPrefab("Revenant", 100, 0, 4, grave);
+		revenant.resurrecter = true;
+		EnemyHealth brood = EnemyPrefab("Brood Mother", 200, 50, 3, gold);
+		brood.liveMinions = true;
+		brood.liveMinionsTimer = 3;
+		brood.minionsCount = 2;
+		brood.minionsEnrage = false;
+		zombie.minionsPrefab = orc.minionsPrefab = feeder.minionsPrefab = brood.minionsPrefab = spawn.transform;
 		boss.spawnsMinions = true;
 		boss.minionsPrefab = zombie.transform;
+		Transform[] kinds = { zombie.transform, orc.transform, feeder.transform, howler.transform, revenant.transform, brood.transform };
 
 		Transform sounds = Make("Wave Sounds").transform;
 		GameObject[] sound = new GameObject[4];
@@ -297,7 +336,7 @@ public static class Scenes
 				// Boss missions pick their waves at random; the last one never ends.
 				w.randomMode = true;
 				w.infiniteMode = m == 10;
-				w.enemyPrefab = new Transform[] { zombie.transform, orc.transform };
+				w.enemyPrefab = kinds;
 				w.waves = m == 4 ? 3 : 5;
 				w.startingDifficulty = m == 4 ? 160 : 300;
 				w.endingDifficulty = m == 4 ? 1240 : 3000;
@@ -317,6 +356,9 @@ public static class Scenes
 					w.cooldownEnemies[k] = 2;
 					w.cooldownWave[k] = k == 0 ? 10 : 20;
 				}
+				// Missions 2 to 4 send one of the other kinds second; mission 4 ends with brood mothers.
+				if (m >= 1 && m <= 3) w.enemyPrefab[1] = kinds[m + 1];
+				if (m == 3) w.enemyPrefab[3] = brood.transform;
 				w.waveDuration = 5;
 			}
 			w.gameObject.SetActive(false);
@@ -447,6 +489,7 @@ public static class Scenes
 	static Transform AllyPrefab()
 	{
 		AllyHealth ally = Prefab("Soldier").AddComponent<AllyHealth>();
+		ally.gameObject.AddComponent<vp_FPPlayerDamageHandler>();   // used when useFPPlayerDamageHandler is set
 		ally.damage = 10;
 		ally.destroyedPrefab = enemyBlood;
 		Make<HealthBar>("HealthBar", ally.transform).transform.localPosition = new Vector3(0, 2, 0);

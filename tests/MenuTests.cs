@@ -20,8 +20,11 @@ public class MenuTests : GameTest
 	public void StarterMenuShowsProgressAndPlayLoadsLevel1()
 	{
 		Engine.LoadScene("Start");
+		// A click that no button takes is dropped: it doesn't start the game once the menu shows.
+		Run("gui Play1");
 		Object("Starter Menu").SetActive(true);
 		string screen = Run("wait 0.1", "show");
+		Assert.False(Object("Load Level Effect").activeSelf);
 		Assert.Contains("Version: Alpha (20150301)\nMission: 0\nMetal: 200\nBio: 100\nDefenses: 0\nBuildings: 0/0\nSoldiers: 2/2", screen);
 		Run("gui Play1");
 		Assert.True(Object("Load Level Effect").activeSelf);
@@ -37,7 +40,7 @@ public class MenuTests : GameTest
 	public void StarterMenuWithoutExportDataShowsZeros()
 	{
 		Engine.LoadScene("Start");
-		GameObject.Destroy(GameObject.Find("Export Data"));
+		GameObject.Destroy(GameObject.FindGameObjectWithTag("ExportData"));
 		Run("wait 0.02");
 		Object("Starter Menu").SetActive(true);
 		Assert.Contains("Mission: 0\nMetal: 0\nBio: 0\nDefenses: 0\nBuildings: 0/0\nSoldiers: 0/0", Run("wait 0.1", "show"));
@@ -75,7 +78,7 @@ public class MenuTests : GameTest
 	public void SavedLevelBelowOneLoadsAsOne()
 	{
 		Engine.LoadScene("Start");
-		ExportData saved = GameObject.Find("Export Data").GetComponent<ExportData>();
+		ExportData saved = GameObject.FindGameObjectWithTag("ExportData").GetComponent<ExportData>();
 		saved.wisardLvl = 0;
 		saved.Save();
 		Assert.Equal(1, new GameObject("Read").AddComponent<ExportData>().wisardLvl);
@@ -94,21 +97,22 @@ public class MenuTests : GameTest
 	[Fact]
 	public void MakeExportDataMakesOneThatSurvivesLevelLoads()
 	{
-		Engine.LoadScene("Level1");
-		Run("wait 0.1");
-		Assert.Single(GameObject.FindGameObjectsWithTag("ExportData"));
+		Engine.LoadScene("Start");
 		GameObject data = GameObject.FindGameObjectWithTag("ExportData");
-		Engine.LoadScene("Level1");
-		Run("wait 0.1");
-		Assert.Single(GameObject.FindGameObjectsWithTag("ExportData"));
-		Assert.True(data == GameObject.FindGameObjectWithTag("ExportData"));
+		foreach (string level in new[] { "Level1", "Start", "Level1", "Start" })
+		{
+			Engine.LoadScene(level);
+			Run("wait 0.1");
+			Assert.Single(GameObject.FindGameObjectsWithTag("ExportData"));
+			Assert.True(data == GameObject.FindGameObjectWithTag("ExportData"));
+		}
 	}
 
 	[Fact]
 	public void ProgressTextShowsSavedBio()
 	{
 		Engine.LoadScene("Start");
-		ExportData data = GameObject.Find("Export Data").GetComponent<ExportData>();
+		ExportData data = GameObject.FindGameObjectWithTag("ExportData").GetComponent<ExportData>();
 		data.bio = 77;
 		data.feats = 2;
 		GameObject.Find("Progress Info").GetComponent<ProgressInfoGui>().InitiateGui();
@@ -119,7 +123,7 @@ public class MenuTests : GameTest
 	public void EscapeAsksAndNoLeavesEverythingAsItWas()
 	{
 		Engine.LoadScene("Start");
-		Assert.Contains("QUIT GAME?", Run("wait 0.1", "key Escape", "show"));
+		Assert.Contains("QUIT GAME?", Run("wait 0.1", "gui [N]o", "key Escape", "wait 0.2", "show"));
 		Assert.DoesNotContain("QUIT GAME?", Run("key N", "wait 0.2", "show"));
 		Assert.Equal("Start", Application.loadedLevelName);
 		Assert.False(Application.quit);

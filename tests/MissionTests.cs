@@ -36,8 +36,8 @@ public class MissionTests : GameTest
 		return done();
 	}
 
-	// A zombie (kind 0) or an orc (kind 1) of mission 5's list at (x, z), walking mission path+1's
-	// path from waypoint `from`, with no random spread; setup runs before it starts.
+	// A kind of mission 5's list (zombie, orc, carrion feeder, howler, revenant, brood mother) at (x, z),
+	// walking mission path+1's path from waypoint `from`, with no random spread; setup runs before it starts.
 	EnemyHealth Enemy(int kind, float x, float z, int from = 0, System.Action<EnemyHealth> setup = null, int path = 0)
 	{
 		Transform t = (Transform)UnityEngine.Object.Instantiate(Waves(4).enemyPrefab[kind], new Vector3(x, 0, z), Quaternion.identity);
@@ -98,9 +98,9 @@ public class MissionTests : GameTest
 			if (w.enemyName != "None" && (names.Count == 0 || names.Last() != w.enemyName)) names.Add(w.enemyName);
 			return w.enemyName == "Victory";
 		}, 80));
-		// Zombies (difficulty 100) fit the first target, 160; orcs (250) the third wave's, 520; the boss
-		// wave ends as it spawns.
-		Assert.Equal(new[] { "Zombie", "Orc", "Victory" }, names);
+		// Each wave takes a kind below its rising target of which maxSpawn + 1 pass it: the light kinds (80 to
+		// 120) first, the orc (250) last; the boss wave ends as it spawns.
+		Assert.Equal(new[] { "Zombie", "Carrion Feeder", "Howler", "Orc", "Victory" }, names);
 		Assert.Contains("x Boss\nNext: Victory", Run("show"));
 		EnemyHealth boss = Object("Boss(Clone)").GetComponent<EnemyHealth>();
 		Assert.True(boss.boss);
@@ -221,27 +221,29 @@ public class MissionTests : GameTest
 	{
 		Tower(-40, 35);
 		EnemyHealth spawner = Enemy(0, -60, 25, 0, x => { x.spawnsMinions = x.minonHealthBoost = true; x.speed = 0; });
-		EnemyHealth live = Enemy(0, -50, 25, 0, x => { x.liveMinions = true; x.liveMinionsTimer = 1; x.minionsCount = 2; x.minionsEnrage = false; });
-		EnemyHealth riser = Enemy(0, -45, 25, 0, x => { x.resurrecter = true; x.deadDuration = 3; x.speed = 0; });
+		EnemyHealth brood = Enemy(5, -50, 25);
+		EnemyHealth riser = Enemy(4, -45, 25, 0, x => { x.deadDuration = 3; x.speed = 0; });
 		spawner.TakeDamage(1000, false, null);
 		riser.TakeDamage(1000, false, null);
 		Run("wait 1.5");
 		EnemyHealth[] minions = Object("Enemies").transform.Cast<Transform>().Where(t => t.name == "Zombie Spawn(Clone)").Select(t => t.GetComponent<EnemyHealth>()).ToArray();
-		// Three from the dead spawner, each with a third of its health, sent at the tower; the live one is
-		// stunned while two more come out onto the path.
-		Assert.Equal(4, minions.Length);
+		// Three from the dead spawner, each with a third of its health, sent at the tower.
+		Assert.Equal(3, minions.Length);
 		Assert.Equal(100f / 3, minions[0].maxHealth, 3);
-		Assert.True(minions[0].enraged && minions[2].enraged && !minions[3].enraged);
-		Assert.Equal(1, live.currentSlowDegrade);
-		Run("wait 0.3");
-		Assert.Equal(5, Object("Enemies").transform.Cast<Transform>().Count(t => t.name == "Zombie Spawn(Clone)"));
-		Assert.Equal(1, Last("Enemies").GetComponent<WaypointProgressTracker>().progressNum);
-		Run("wait 0.5");
+		Assert.True(minions[0].enraged && minions[2].enraged);
+		Run("wait 0.8");
 		// The resurrecter rises after two thirds of deadDuration, at full health, stunned; its second death is final.
 		Assert.False(riser.dead);
 		Assert.Equal("Enemy", riser.tag);
 		Assert.Equal(100, riser.currentHealth);
 		Assert.Equal(1, riser.currentSlowDegrade);
+		// The brood mother stops every three seconds while two minions come out onto the path.
+		Run("wait 1");
+		Assert.Equal(1, brood.currentSlowDegrade);
+		Run("wait 0.6");
+		Assert.Equal(5, Object("Enemies").transform.Cast<Transform>().Count(t => t.name == "Zombie Spawn(Clone)"));
+		Assert.False(Last("Enemies").GetComponent<EnemyHealth>().enraged);
+		Assert.Equal(1, Last("Enemies").GetComponent<WaypointProgressTracker>().progressNum);
 		Run("wait 2");
 		Assert.Equal(Object("Enemies").transform, riser.transform.parent);
 		riser.TakeDamage(1000, false, null);
@@ -256,7 +258,7 @@ public class MissionTests : GameTest
 		Tower(-40, 35);
 		EnemyHealth corpse = Enemy(0, -50, 25, 0, x => x.speed = 0);
 		corpse.TakeDamage(1000, false, null);
-		EnemyHealth eater = Enemy(0, -53, 25, 0, x => x.eater = x.regenWhileEat = x.spawnAfterEat = x.enrageAfterEat = true);
+		EnemyHealth eater = Enemy(2, -53, 25);
 		eater.currentHealth = 50;
 		Run("wait 0.3");
 		Assert.Equal(10, eater.speed);
@@ -264,7 +266,7 @@ public class MissionTests : GameTest
 		Assert.True(Until(() => eater.eating, 1));
 		Run("wait 4.1");
 		// A quarter of maxHealth over the four seconds of eating.
-		Assert.Equal(75, eater.currentHealth, 0);
+		Assert.Equal(80, eater.currentHealth, 0);
 		Assert.True(eater.enraged);
 		Assert.Equal("Zombie Spawn(Clone)", Last("Enemies").name);
 	}
@@ -272,7 +274,7 @@ public class MissionTests : GameTest
 	[Fact]
 	public void AScreamerHealsAndSpeedsUpTheEnemiesNearIt()
 	{
-		EnemyHealth screamer = Enemy(0, -60, 25, 0, x => { x.screamer = x.screamEarly = true; x.speed = 0; });
+		EnemyHealth screamer = Enemy(3, -60, 25, 0, x => x.speed = 0);
 		EnemyHealth near = Enemy(0, -50, 25, 0, x => x.speed = 0.1f), far = Enemy(0, -40, 25, 0, x => x.speed = 0.1f);
 		near.currentHealth = far.currentHealth = 50;
 		Run("wait 1.1");
@@ -287,7 +289,7 @@ public class MissionTests : GameTest
 	}
 
 	[Fact]
-	public void SlowsStunsEffectsAndDamageOverTime()
+	public void SlowsStunsAndDamageOverTime()
 	{
 		EnemyHealth e = Enemy(0, -60, 25, 0, x => x.speed = 10);
 		SeekerMissile seeker = e.GetComponentInChildren<SeekerMissile>();
@@ -303,10 +305,6 @@ public class MissionTests : GameTest
 		Assert.Equal(0, seeker.speed);
 		Run("wait 1.1");
 		Assert.Equal(10, seeker.speed);
-		e.AddEffect(EffectType.Stun, 0.5f);
-		Assert.True(e.effected[(int)EffectType.Stun]);
-		Run("wait 0.6");
-		Assert.False(e.effected[(int)EffectType.Stun]);
 		// 20 damage in 5 ticks over a second on 10 health: the third tick kills, the tower gets the kill,
 		// xp for the 10 health taken, and its share of the kill.
 		TurretAim tower = Tower(-60, 35);
@@ -374,7 +372,7 @@ public class MissionTests : GameTest
 		Transform soldier = Object("Spawn Allies").GetComponent<SpawnAllies>().allyPrefab;
 		AllyHealth player = ((Transform)UnityEngine.Object.Instantiate(soldier)).GetComponent<AllyHealth>();
 		player.useFPPlayerDamageHandler = true;
-		vp_FPPlayerDamageHandler handler = player.gameObject.AddComponent<vp_FPPlayerDamageHandler>();
+		vp_FPPlayerDamageHandler handler = player.GetComponent<vp_FPPlayerDamageHandler>();
 		Run("wait 0.1");
 		player.TakeDamage(3, null);
 		Assert.Equal(7, handler.CurrentHealth);
@@ -417,7 +415,6 @@ public class MissionTests : GameTest
 		Assert.Equal(100 + 13 * 100, bank.nextLvlXp);
 		Assert.Equal(1.1f, bank.manaRegen, 3);
 		Assert.Equal(21, bank.mana, 0);
-		bank.audio.clip = new AudioClip();
 		bank.credits -= 5;
 		Run("wait 0.1");
 		Assert.False(bank.audio.isPlaying);

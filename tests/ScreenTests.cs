@@ -225,16 +225,16 @@ public class ScreenTests : GameTest
 	public void AnimationsLoopPingPongAndPlayTheTurretsClipsOnKeys()
 	{
 		Engine.LoadScene("Level1");
-		Animation turret = new GameObject("SciencePoliceTurret").AddComponent<Animation>();
-		new GameObject("Turret Keys").AddComponent<TestAnimationScript>();
-		TestAnimation sample = new GameObject("Sample").AddComponent<TestAnimation>();
-		sample.gameObject.AddComponent<Animation>();
-		sample.animationName = "Idle";
 		Run("wait 3");
 		Assert.True(Get<Animation>("Windmill").IsPlaying("Spin"));
 		Assert.Equal(0.5f, Get<Animation>("Windmill")["Spin"].speed);
 		Assert.True(Get<Animation>("Flag").IsPlaying("Wave"));
 		Assert.Equal(WrapMode.Loop, Get<Animation>("Flag").wrapMode);
+
+		Engine.LoadScene("Samples");
+		Animation turret = Get<Animation>("SciencePoliceTurret");
+		TestAnimation sample = Get<TestAnimation>("Sample");
+		Run("wait 3");
 		Assert.True(sample.animation.IsPlaying("Idle"));
 		Assert.Equal(WrapMode.PingPong, sample.animation.wrapMode);
 		Assert.False(turret.isPlaying);
@@ -250,9 +250,8 @@ public class ScreenTests : GameTest
 	[Fact]
 	public void PunchIsSetByRunAnimationAndClearedOnlyInTheHitState()
 	{
-		Engine.LoadScene("Level1");
-		Animator animator = new GameObject("Puncher").AddComponent<Animator>();
-		animator.gameObject.AddComponent<Punch>();
+		Engine.LoadScene("Samples");
+		Animator animator = Get<Animator>("Puncher");
 		Run("send Puncher RunAnimation", "wait 0.5");
 		Assert.True(animator.GetBool("DoPunch"));
 		animator.HostSetState("Hit");
@@ -330,8 +329,7 @@ public class ScreenTests : GameTest
 	[Fact]
 	public void SampleWindowsShowAndTheirTogglesHideWindowsZeroAndOne()
 	{
-		Engine.LoadScene("Level1");
-		new GameObject("GUI Sample").AddComponent<RadioactiveGUITest2>();
+		Engine.LoadScene("Samples");
 		string screen = Run("wait 0.02", "show");
 		Assert.Contains("Standard Label", screen);
 		Assert.Contains("Lorem Ipsum is simply dummy text", screen);

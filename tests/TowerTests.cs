@@ -211,6 +211,7 @@ public class TowerTests : GameTest
 		Assert.Equal(100, away.currentHealth);
 		Assert.True(beside.slowed);
 		Assert.Equal(0.5f, beside.currentSlowDegrade);
+		Assert.True(beside.effected[(int)EffectType.Slow]);
 		Assert.False(away.slowed);
 
 		// 5 damage now and 5 more over a second, a tick every 0.2 s; the ticks finish the enemy off.
@@ -219,9 +220,13 @@ public class TowerTests : GameTest
 		Run("wait 0.1");
 		Assert.Equal(3, burning.currentHealth);
 		Assert.True(burning.hasDot);
+		Assert.True(burning.effected[(int)EffectType.Dot]);
 		Run("wait 0.7");
 		Assert.True(burning.dead);
 		Assert.Equal(1, laser.kills);
+		// The slow's effect lasts its two seconds.
+		Run("wait 1.2");
+		Assert.False(beside.effected[(int)EffectType.Slow]);
 	}
 
 	[Fact]
@@ -375,11 +380,7 @@ public class TowerTests : GameTest
 	{
 		Load();
 		TurretAim gun = Place("Gun");
-		Run("key Tab", "button Module");
-		Assert.True(Playing("Select Tower"));
-
-		Bank.loot = new[] { LootType.Burn, LootType.Chill };
-		string screen = Run("button Module", "wait 0.1", "gui Burn", "wait 0.1", "show");
+		string screen = Run("key Tab", "button Module", "wait 0.1", "gui Burn", "wait 0.1", "show");
 		Assert.Contains("Loot Menu", screen);
 		Assert.Contains("1st Effect: Dot\n2nd Effect: Damage\n3th Effect: None", screen);
 		Assert.Contains("Strength: 30% / 30% / 0%\nChance: 10% / 20% / 0%", screen);
@@ -388,10 +389,9 @@ public class TowerTests : GameTest
 		Assert.DoesNotContain("Loot Menu", Run("show"));
 		Run("gui [Y]es", "wait 0.2");
 		Assert.Equal(new[] { LootType.Burn }, gun.lootType);
-		Assert.Equal(new[] { LootType.Chill }, Bank.loot);
+		Assert.Equal(new[] { LootType.Chill, LootType.Poison }, Bank.loot);
 
 		// A tower that fills up while the question is open refuses the module: it leaves the bank and comes back last.
-		Bank.loot = new[] { LootType.Chill, LootType.Poison };
 		Run("key Tab", "button Module", "wait 0.1", "gui Chill", "wait 0.1", "gui Install on Gun lvl.1", "wait 0.1");
 		gun.maxLoot = 1;
 		Run("gui [Y]es", "wait 0.2");

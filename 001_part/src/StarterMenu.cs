@@ -30,7 +30,7 @@ public class StarterMenu : MonoBehaviour
         loadLevel = GameObject.Find("Load Level").transform.GetComponent<LoadLevel>();
 
         // Without export data every progress value is shown as 0.
-        if(GameObject.Find("Export Data"))
+        if(GameObject.FindGameObjectWithTag("ExportData"))
         {
             foundExportData = true;
         }

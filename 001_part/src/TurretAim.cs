@@ -219,9 +219,11 @@ public class TurretAim : MonoBehaviour {
 		} else if (h.currentHealth > 0) {
 			if (hasSlow) {
 				h.Slow (slowDegrade, slowDuration);
+				h.AddEffect (EffectType.Slow, slowDuration);
 			}
 			if (hasDot) {
 				h.Dot (dotPrefab, damage * dotDuration, dotDuration, dotTicks, hasStackingDot, this);
+				h.AddEffect (EffectType.Dot, dotDuration);
 			}
 		}
 	}

@@ -51,7 +51,7 @@ namespace UnityEngine
 		public static bool enabled = true;
 		public static GUISkin skin { get => currentSkin; set => currentSkin = value ?? defaultSkin; }
 
-		// Queues a click: the next button drawn with this caption or style name returns true once.
+		// A click for this frame: the first button drawn with this caption or style name returns true; a click no button takes is dropped at the frame's end.
 		public static void HostClick(string captionOrStyle)
 		{
 			clicks.Add(captionOrStyle);
@@ -63,7 +63,7 @@ namespace UnityEngine
 		{
 			currentSkin = defaultSkin; enabled = true;
 		}
-		internal static void EndFrame() => Shown = drawn;
+		internal static void EndFrame() { Shown = drawn; clicks.Clear(); }
 		internal static void Reset() { clicks.Clear(); drawn = new List<string>(); Shown = new List<string>(); BeforeOnGUI(); }
 
 		internal static void Record(string text) { if (!string.IsNullOrEmpty(text)) drawn.Add(text); }
