@@ -89,6 +89,10 @@ public class MenuTests : GameTest
 		ExportData read = new GameObject("Read").AddComponent<ExportData>();
 		Assert.Contains(Debug.Lines, line => line.Contains("SerializationException") && line.Contains("Unexpected type"));
 		Assert.Equal(200, read.credits);
+		// The refused file is closed, so the next save replaces it.
+		read.credits = 5;
+		read.Save();
+		Assert.Equal(5, new GameObject("Read again").AddComponent<ExportData>().credits);
 	}
 
 	[Fact]

@@ -250,8 +250,11 @@ public class ExportData : MonoBehaviour {
 			// its check before any object is built.
 			bf.Binder = new SaveDataBinder();
 			// Throws SerializationException if the file names a type the binder refuses.
-			data = (SaveDataTD)bf.Deserialize(file);
-			file.Close();
+			try {
+				data = (SaveDataTD)bf.Deserialize(file);
+			} finally {
+				file.Close();
+			}
 			
 			// Mirrors Save field for field; keep the two lists in step.
 			wave = data.wave;
