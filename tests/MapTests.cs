@@ -138,6 +138,10 @@ public class MapTests : GameTest
 		Assert.False(Place(5).Find("Blank").gameObject.activeSelf);
 		Assert.True(MissionMarker(6).activeSelf && MissionMarker(9).activeSelf);
 		Assert.False(MissionMarker(11).activeSelf);
+		// Zone 1's boss waits for locations 6 to 9.
+		Assert.False(MissionMarker(10).activeSelf);
+		Run("send Map FinishedLocation 5", "send Map FinishedLocation 6", "send Map FinishedLocation 7", "send Map FinishedLocation 8");
+		Assert.True(MissionMarker(10).activeSelf);
 
 		Run("click " + EventSpot);
 		Assert.Equal(10200, Bank.credits);

@@ -129,6 +129,8 @@ public class MapControl : MonoBehaviour {
 		for (int i = 0; i < bossMissions.Length; i++) {
 			if(Completed(bossMissions[i])){
 				missions.GetChild(bossMissions[i]).gameObject.SetActive(true);
+			}else if(!finishedLocations[bossMissions[i]]){
+				missions.GetChild(bossMissions[i]).gameObject.SetActive(false);
 			}
 		}
 	}
