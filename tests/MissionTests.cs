@@ -251,6 +251,20 @@ public class MissionTests : GameTest
 	}
 
 	[Fact]
+	public void AResurrecterRisingWhileBitingATowerBitesThatTower()
+	{
+		TurretAim bitten = Tower(-60, 25), other = Tower(-20, 35);
+		EnemyHealth e = Enemy(0, -60, 25.5f, 0, x => { x.resurrecter = true; x.deadDuration = 3; x.speed = 0; });
+		e.FindNewTower();
+		Assert.True(Until(() => bitten.damageTaken > 0, 3));
+		e.TakeDamage(1000, false, null);
+		float bites = bitten.damageTaken;
+		Run("wait 5");
+		Assert.True(bitten.damageTaken > bites);
+		Assert.Equal(0, other.damageTaken);
+	}
+
+	[Fact]
 	public void AnEaterSmellsACorpseEatsItHealsSpawnsAndEnrages()
 	{
 		Tower(-40, 35);

@@ -847,8 +847,8 @@ public class EnemyHealth : MonoBehaviour {
 		// zero.
 		float xp = maxHealth / towers.childCount / 2;
 		foreach (Transform child in towers.transform) {
-			currentTurretAim = child.GetComponent<TurretAim> ();
-			currentTurretAim.AddXp (xp);
+			TurretAim turretAim = child.GetComponent<TurretAim> ();
+			turretAim.AddXp (xp);
 		}
 	}
 
