@@ -87,6 +87,19 @@ public class MissionTests : GameTest
 	}
 
 	[Fact]
+	public void TheWaveLogShowsEachWaveUnderItsOwnNumberAndVictoryBeforeTheEnd()
+	{
+		SpawnEnemies w = Waves(0);
+		w.enemyPrefab = new[] { Waves(4).enemyPrefab[0], Waves(4).enemyPrefab[1] };
+		w.amount = new[] { 1, 2 };
+		w.cooldownEnemies = new[] { 1f, 1f };
+		w.cooldownWave = new[] { 1f, 1f };
+		StartMission(0);
+		Assert.Contains("Wave 1: 1 x Zombie\nNext: 2 x Orc", Run("wait 1.1", "show"));
+		Assert.Contains("Wave 2: 2 x Orc\nNext: Victory", Run("wait 1", "show"));
+	}
+
+	[Fact]
 	public void RandomWavesFollowARisingDifficultyAndEndWithTheBoss()
 	{
 		SpawnEnemies w = Waves(4);
@@ -101,7 +114,7 @@ public class MissionTests : GameTest
 		// Zombies (difficulty 100) fit the first target, 160; orcs (250) the third wave's, 520; the boss
 		// wave ends as it spawns.
 		Assert.Equal(new[] { "Zombie", "Orc", "Victory" }, names);
-		Assert.Contains("x Boss\nNext: Victory", Run("show"));
+		Assert.Contains("Wave 4: 1 x Boss\nNext: Victory", Run("show"));
 		EnemyHealth boss = Object("Boss(Clone)").GetComponent<EnemyHealth>();
 		Assert.True(boss.boss);
 		Assert.Contains("Boss wave!", Object("Log").GetComponent<Log>().text);

@@ -376,6 +376,7 @@ public class SpawnEnemies : MonoBehaviour
         }
 
         spawningEnemies = true;
+        int wave = currentWave;
 
         // The first enemy of a wave spawns immediately; the rest follow every enemy cooldown.
         SpawnEnemy();
@@ -387,17 +388,17 @@ public class SpawnEnemies : MonoBehaviour
         {
             if (enemyName == "Victory")
             {
-                waveLogMenu.SetNextWave(currentWave, bossPrefab, currentEnemyAmount, null, nextAmount);
+                waveLogMenu.SetNextWave(wave, bossPrefab, currentEnemyAmount, null, nextAmount);
             }
             else
             {
                 if (nextName == "Boss")
                 {
-                    waveLogMenu.SetNextWave(currentWave, enemyPrefab[currentEnemyPrefab], currentEnemyAmount, bossPrefab, nextAmount);
+                    waveLogMenu.SetNextWave(wave, enemyPrefab[currentEnemyPrefab], currentEnemyAmount, bossPrefab, nextAmount);
                 }
                 else
                 {
-                    waveLogMenu.SetNextWave(currentWave, enemyPrefab[currentEnemyPrefab], currentEnemyAmount, enemyPrefab[nextEnemyPrefab], nextAmount);
+                    waveLogMenu.SetNextWave(wave, enemyPrefab[currentEnemyPrefab], currentEnemyAmount, nextName == "Victory" ? null : enemyPrefab[nextEnemyPrefab], nextAmount);
                 }
             }
         }
