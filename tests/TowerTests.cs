@@ -67,6 +67,14 @@ public class TowerTests : GameTest
 	}
 
 	[Fact]
+	public void PressingATowerButtonWhileOneIsHeldDiscardsTheHeldOne()
+	{
+		Load();
+		Run("gui Gun", "gui Rocket");
+		Assert.Equal(new[] { "Rocket(Clone)" }, Towers.Cast<Transform>().Select(t => t.name));
+	}
+
+	[Fact]
 	public void LockedTowersUnlockForBioAndUnaffordableOnesAreNotBought()
 	{
 		Load();

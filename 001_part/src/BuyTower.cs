@@ -359,6 +359,15 @@ public class BuyTower : MonoBehaviour
 		}
 	}
 	
+	public void Discard ()
+	{
+		if (currentTower != null)
+		{
+			Destroy(currentTower.gameObject);
+		}
+		Reset();
+	}
+	
 	public void Reset ()
 	{
 		currentTower = null;

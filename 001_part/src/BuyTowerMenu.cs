@@ -154,7 +154,7 @@ public class BuyTowerMenu : MonoBehaviour
 	{
 		infoTowerMenu.currentTower = towerPrefabs[j];
 
-		buyTower.Reset();
+		buyTower.Discard();
 
 		// && binds tighter than ||, so an unlockable tower passes even when already selected or
 		// unaffordable in credits; only unlocked towers need credits and a new selection.
