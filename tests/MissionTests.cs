@@ -87,6 +87,19 @@ public class MissionTests : GameTest
 	}
 
 	[Fact]
+	public void TheWaveLogShowsEachWaveUnderItsOwnNumberAndVictoryBeforeTheEnd()
+	{
+		SpawnEnemies w = Waves(0);
+		w.enemyPrefab = new[] { Waves(4).enemyPrefab[0], Waves(4).enemyPrefab[1] };
+		w.amount = new[] { 1, 2 };
+		w.cooldownEnemies = new[] { 1f, 1f };
+		w.cooldownWave = new[] { 1f, 1f };
+		StartMission(0);
+		Assert.Contains("Wave 1: 1 x Zombie\nNext: 2 x Orc", Run("wait 1.1", "show"));
+		Assert.Contains("Wave 2: 2 x Orc\nNext: Victory", Run("wait 1", "show"));
+	}
+
+	[Fact]
 	public void RandomWavesFollowARisingDifficultyAndEndWithTheBoss()
 	{
 		SpawnEnemies w = Waves(4);
@@ -101,7 +114,7 @@ public class MissionTests : GameTest
 		// Each wave takes a kind below its rising target of which maxSpawn + 1 pass it: the light kinds (80 to
 		// 120) first, the orc (250) last; the boss wave ends as it spawns.
 		Assert.Equal(new[] { "Zombie", "Carrion Feeder", "Howler", "Orc", "Victory" }, names);
-		Assert.Contains("x Boss\nNext: Victory", Run("show"));
+		Assert.Contains("Wave 4: 1 x Boss\nNext: Victory", Run("show"));
 		EnemyHealth boss = Object("Boss(Clone)").GetComponent<EnemyHealth>();
 		Assert.True(boss.boss);
 		Assert.Contains("Boss wave!", Object("Log").GetComponent<Log>().text);
@@ -250,6 +263,20 @@ public class MissionTests : GameTest
 		Run("wait 3");
 		Assert.False(riser);
 		Assert.True(Has("Loot", "Grave(Clone)"));
+	}
+
+	[Fact]
+	public void AResurrecterRisingWhileBitingATowerBitesThatTower()
+	{
+		TurretAim bitten = Tower(-60, 25), other = Tower(-20, 35);
+		EnemyHealth e = Enemy(4, -60, 25.5f, 0, x => { x.deadDuration = 3; x.speed = 0; });
+		e.FindNewTower();
+		Assert.True(Until(() => bitten.damageTaken > 0, 3));
+		e.TakeDamage(1000, false, null);
+		float bites = bitten.damageTaken;
+		Run("wait 5");
+		Assert.True(bitten.damageTaken > bites);
+		Assert.Equal(0, other.damageTaken);
 	}
 
 	[Fact]
