@@ -141,7 +141,7 @@ public static class Scenes
 		// The map rests out of view at its origin. GameFlow toggles it in front of the main camera (its
 		// destination) when the level starts and after a mission; choosing a mission sends it back.
 		Transform origin = Make("Map Origin").transform;
-		origin.position = new Vector3(0, CameraHeight - 8, 1000);
+		origin.position = new Vector3(0, CameraHeight - 8, 1000);   // at its height in view, SlideInOut.distance below the camera
 		Make("Map Starting Point");
 		Make("Map Stoping Point");
 
