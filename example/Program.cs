@@ -45,15 +45,6 @@ public static class Host
 				Engine.Step(Frame);
 				break;
 			case "gui": GUI.HostClick(rest); Engine.Step(Frame); break;
-			case "send":
-				// The object's name may have spaces: the longest run of words that names an object.
-				int n = p.Length - 2;
-				while (n > 1 && GameObject.Find(string.Join(" ", p.Skip(1).Take(n))) == null) n--;
-				GameObject target = GameObject.Find(string.Join(" ", p.Skip(1).Take(n)));
-				if (target == null) output.WriteLine("No object " + string.Join(" ", p.Skip(1).Take(p.Length - 2)));
-				else if (p.Length > n + 2) target.SendMessage(p[n + 1], string.Join(" ", p.Skip(n + 2)));
-				else target.SendMessage(p[n + 1]);
-				break;
 			case "show": Show(output); break;
 			case "inspect": Inspect(rest, output); break;
 			default: output.WriteLine("Unknown command: " + p[0]); break;

@@ -34,6 +34,13 @@ public abstract class GameTest : IDisposable
 		return output.ToString();
 	}
 
+	// Stands in for longer play with a message to a named object, as a test may and the host does not.
+	protected static void Send(string name, string method, object arg = null)
+	{
+		if (arg == null) Object(name).SendMessage(method);
+		else Object(name).SendMessage(method, arg);
+	}
+
 	// An object of the scene, active or not.
 	protected static GameObject Object(string name)
 	{

@@ -63,7 +63,8 @@ public class MapTests : GameTest
 		Run("gui button", "gui button");
 		MapAnswersAgain();
 		// Lost: the map comes back the same way.
-		Run("click " + Marker2, "gui [Y]es", "wait 0.2", "gui button", "gui button", "wait 0.1", "send Game Flow LoseMission");
+		Run("click " + Marker2, "gui [Y]es", "wait 0.2", "gui button", "gui button", "wait 0.1");
+		Send("Game Flow", "LoseMission");
 		Assert.EndsWith("Mission 2 lost!", Object("Log").GetComponent<Log>().text);
 		MapAnswersAgain();
 	}
@@ -83,7 +84,7 @@ public class MapTests : GameTest
 	{
 		Load();
 		Assert.Contains("[Info Map] Metal: 200\nBio: 100\nSoldiers: 2", Run("show"));
-		Run("send Map FinishedLocation 1");
+		Send("Map", "FinishedLocation", 1);
 		string ask = Drag(Construction, Location2);
 		Assert.Matches(@"Buildtime: 00:1(4:59|5:00)\nBuilding Construction\(Clone\) For 200 Metal \?", ask);
 		Assert.Equal(0, Bank.credits);
@@ -116,7 +117,7 @@ public class MapTests : GameTest
 	public void BuildingRefusedDroppedAwayOrUnaffordableCostsNothing()
 	{
 		Load();
-		Run("send Map FinishedLocation 1");
+		Send("Map", "FinishedLocation", 1);
 		Drag(Engineer, Location2);
 		Assert.Equal(200, Bank.credits);
 		Assert.DoesNotContain(Engine.Objects, o => o.name == "Engineer(Clone)");
@@ -141,21 +142,21 @@ public class MapTests : GameTest
 	{
 		Load();
 		Assert.Equal(new[] { true, true, true, true, false, false }, new[] { 1, 2, 3, 4, 5, 6 }.Select(n => MissionMarker(n).activeSelf));
-		Run("send Map FinishedLocation 0");
+		Send("Map", "FinishedLocation", 0);
 		Assert.True(Place(1).Find("Blank").gameObject.activeSelf);
 		Assert.Same(Map.repeatableMission, MissionMarker(1).GetComponent<Renderer>().sharedMaterial);
 		Assert.Equal(BuildingType.Unused, Map.buildingTypes[0]);
 		Assert.Equal(1, Bank.feats);
-		Run("send Map FinishedLocation 0", "send Map FinishedLocation 1", "send Map FinishedLocation 2");
+		foreach (int l in new[] { 0, 1, 2 }) Send("Map", "FinishedLocation", l);
 		Assert.Equal(2, Map.repeatedCount[0]);
 		Assert.Equal(1, Bank.feats);
 		Assert.True(Place(2).Find("Blank").gameObject.activeSelf);
 		Assert.False(MissionMarker(5).activeSelf);
-		Run("send Map FinishedLocation 3");
+		Send("Map", "FinishedLocation", 3);
 		Assert.True(MissionMarker(5).activeSelf);
 
 		// The boss: a feat, its ground stays the enemy's, and zone 1 shows.
-		Run("send Map FinishedLocation 4");
+		Send("Map", "FinishedLocation", 4);
 		Assert.Equal(2, Bank.feats);
 		Assert.Same(Map.repeatableMission, MissionMarker(5).GetComponent<Renderer>().sharedMaterial);
 		Assert.False(Place(5).Find("Blank").gameObject.activeSelf);
@@ -163,7 +164,7 @@ public class MapTests : GameTest
 		Assert.False(MissionMarker(11).activeSelf);
 		// Zone 1's boss waits for locations 6 to 9.
 		Assert.False(MissionMarker(10).activeSelf);
-		Run("send Map FinishedLocation 5", "send Map FinishedLocation 6", "send Map FinishedLocation 7", "send Map FinishedLocation 8");
+		foreach (int l in new[] { 5, 6, 7, 8 }) Send("Map", "FinishedLocation", l);
 		Assert.True(MissionMarker(10).activeSelf);
 
 		Run("click " + EventSpot);
@@ -176,7 +177,8 @@ public class MapTests : GameTest
 	{
 		Load();
 		Assert.False(Object("Mission Unlocking").activeSelf);
-		Run("send Map FinishedLocation 0", "wait 0.1");
+		Send("Map", "FinishedLocation", 0);
+		Run("wait 0.1");
 		Assert.True(Object("Mission Unlocking").activeSelf);
 		// Gun and Rocket are unlocked and Cannon is unlockable already: only Laser is offered.
 		string offer = Run("click " + Unlocking, "show");
@@ -293,7 +295,8 @@ public class MapTests : GameTest
 		Load();
 		Run("wait 6");
 		Bank.credits = 100;
-		Run("gui Gun", "click 700 495", "wait 0.1", "click " + EventSpot, "send Map FinishedLocation 1");
+		Run("gui Gun", "click 700 495", "wait 0.1", "click " + EventSpot);
+		Send("Map", "FinishedLocation", 1);
 		Drag(Construction, Location2);
 		Run("gui [Y]es", "wait 0.2");
 

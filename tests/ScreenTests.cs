@@ -45,7 +45,8 @@ public class ScreenTests : GameTest
 		Assert.Equal(90f, cam.fieldOfView);
 
 		// Mission 6 (marker at map place (-8, -7)) moves the view to zone 1, whose spots take a tower at their pixels.
-		Run("send Map FinishedLocation 4", "wait 8", "click 620 325", "gui [Y]es", "wait 0.2");
+		Send("Map", "FinishedLocation", 4);
+		Run("wait 8", "click 620 325", "gui [Y]es", "wait 0.2");
 		Assert.Equal(new Vector3(100, 80, 0), cam.transform.position);
 		Get<Bank>("Bank").credits = 100;
 		Run("gui button", "gui button", "wait 6", "gui Gun", "move 850 495", "up 850 495", "wait 0.1");
@@ -90,7 +91,8 @@ public class ScreenTests : GameTest
 		Assert.False(wobble == map.rotation);
 
 		// Sent away from the follow rig: the main camera comes back first.
-		Run("button Zoom", "send Map ToggleMap");
+		Run("button Zoom");
+		Send("Map", "ToggleMap");
 		Assert.True(Object("Main Camera").activeSelf);
 		Assert.False(Object("Follow Camera").activeSelf);
 		Run("wait 2");
@@ -252,7 +254,8 @@ public class ScreenTests : GameTest
 	{
 		Engine.LoadScene("Samples");
 		Animator animator = Get<Animator>("Puncher");
-		Run("send Puncher RunAnimation", "wait 0.5");
+		Send("Puncher", "RunAnimation");
+		Run("wait 0.5");
 		Assert.True(animator.GetBool("DoPunch"));
 		animator.HostSetState("Hit");
 		Run("wait 0.1");
