@@ -29,10 +29,11 @@ public class MapTests : GameTest
 		return Run("down " + building, "move " + to, "up " + to, "show");
 	}
 
-	// The map back in view after a mission: the next mission, a building on won ground and the Event answer.
+	// The map back in view after a mission, none of its enemies left: the next mission, a building on won ground and the Event answer.
 	static void MapAnswersAgain()
 	{
 		Run("wait 8");
+		Assert.Equal(0, Object("Enemies").transform.childCount + Object("Destroyed Enemies").transform.childCount);
 		Assert.Contains("Start mission 2 ?", Run("click " + Marker2, "show"));
 		Run("gui [N]o", "wait 0.2");
 		Assert.Contains("Buildtime", Drag(Construction, Location1));

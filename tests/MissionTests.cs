@@ -469,7 +469,7 @@ public class MissionTests : GameTest
 		Assert.EndsWith("Mission 3 lost!", log.text);
 		Assert.False(Waves(2).gameObject.activeSelf);
 		Run("wait 3");
-		Assert.True(walker);
+		Assert.False(walker);
 		Assert.Single(log.text.Split('\n'), l => l.EndsWith("lost!"));
 	}
 }

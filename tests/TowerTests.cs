@@ -4,7 +4,7 @@ using Xunit;
 
 public class TowerTests : GameTest
 {
-	// Camera at (0,50,0): world (x, z) is screen (700 + 10x, 395 + 10z).
+	// Camera at (0,80,0): world (x, z) is screen (700 + 10x, 395 + 10z).
 	const string Spot = "700 495", Elsewhere = "300 395", OnVehicle = "1200 45";
 
 	static Bank Bank => Object("Bank").GetComponent<Bank>();
@@ -64,6 +64,20 @@ public class TowerTests : GameTest
 		Assert.Equal(new Vector3(55, 0, -30), onVehicle.transform.position);
 		Assert.Equal(2, Towers.childCount);
 		Assert.Equal(new Vector3(0, -100, 0), Object("Cant Place").transform.position);
+	}
+
+	[Fact]
+	public void ASpotUnderAStandingTowerStaysTakenInTheNextMissionOfItsZone()
+	{
+		Load();
+		Place("Gun");
+		// Mission 1 chosen on the map and, standing in for its waves, won; mission 2 of the same zone chosen.
+		Run("wait 2", "click 300 285", "gui [Y]es", "wait 0.2", "gui button", "gui button");
+		Send("Game Flow", "FinishedMission");
+		Run("gui button", "gui button", "wait 8", "click 380 385", "gui [Y]es", "wait 6");
+		Bank.credits = 100;
+		Run("gui Gun", "click " + Spot, "wait 0.1");
+		Assert.Equal(100, Bank.credits);
 	}
 
 	[Fact]
@@ -299,6 +313,16 @@ public class TowerTests : GameTest
 		Assert.True(Object("Build Zone 0").transform.GetChild(1).GetComponent<BuildArea>().available);
 		Assert.Equal(2000, Object("Menu").transform.position.y);
 		Assert.Equal(new Vector3(0, -100, 0), Object("Target Tower").transform.position);
+	}
+
+	[Fact]
+	public void AHeldTowerSellsForNothing()
+	{
+		Load();
+		Bank.credits = 100;
+		Assert.Contains("Sell Gun lvl.1 for 0 ?", Run("gui Gun", "key Tab", "button Sell", "wait 0.1", "show"));
+		Run("gui [Y]es", "wait 0.2");
+		Assert.Equal(100, Bank.credits);
 	}
 
 	[Fact]

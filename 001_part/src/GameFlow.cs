@@ -25,6 +25,8 @@ public class GameFlow : MonoBehaviour {
 	private BuyTower buyTower;
 	private BuyTowerMenu buyTowerMenu;
 	private Transform towers;
+	private Transform enemies;
+	private Transform destroyedEnemies;
 	private Log log;
 	private StoryDialog story;
 	private bool playing;
@@ -37,6 +39,8 @@ public class GameFlow : MonoBehaviour {
 		buyTower = GameObject.Find ("Buy Tower").GetComponent<BuyTower>();
 		buyTowerMenu = GameObject.Find ("Buy Tower Menu").GetComponent<BuyTowerMenu>();
 		towers = GameObject.Find ("Towers").transform;
+		enemies = GameObject.Find ("Enemies").transform;
+		destroyedEnemies = GameObject.Find ("Destroyed Enemies").transform;
 		log = GameObject.Find ("Log").GetComponent<Log>();
 		GameObject exportData = GameObject.FindGameObjectWithTag ("ExportData");
 		if (exportData) {
@@ -187,7 +191,12 @@ public class GameFlow : MonoBehaviour {
 			playing = true;
 		} else {
 			buyTower.HideBuildZone ();
+			// The spots that standing towers hold stay taken for the next mission of the zone.
+			foreach (Transform tower in towers) {
+				tower.GetComponent<TurretAim>().TakeBuildArea ();
+			}
 			GetWave ().gameObject.SetActive (false);
+			ClearEnemies ();
 			slideInOut.ToggleMap ();
 		}
 	}
@@ -205,7 +214,18 @@ public class GameFlow : MonoBehaviour {
 			playing = false;
 			log.AddText ("\nMission " + (currentMission + 1) + " lost!");
 			GetWave ().gameObject.SetActive (false);
+			ClearEnemies ();
 			slideInOut.ToggleMap ();
+		}
+	}
+
+	// An ended mission takes its enemies with it, fallen ones too, so the next starts with its own.
+	private void ClearEnemies () {
+		foreach (Transform enemy in enemies) {
+			Destroy (enemy.gameObject);
+		}
+		foreach (Transform enemy in destroyedEnemies) {
+			Destroy (enemy.gameObject);
 		}
 	}
 

@@ -86,9 +86,6 @@ public class TurretAim : MonoBehaviour {
 		range = transform.Find ("Range").gameObject;
 		ammoBar = GetComponentInChildren<AmmoBar> ();
 		currentAmmo = maxAmmo;
-		if (currentValue == 0) {
-			currentValue = price;
-		}
 	}
 
 	void Start () {
@@ -98,7 +95,11 @@ public class TurretAim : MonoBehaviour {
 	}
 
 	// true switches the tower on; false keeps it off while it is built, then switches it on.
+	// A tower is worth its price from here on: a tower still held has cost nothing yet.
 	public void SwitchEnable (bool enable) {
+		if (currentValue == 0) {
+			currentValue = price;
+		}
 		on = enable;
 		building = !enable;
 		buildTimer = buildTime;
@@ -300,6 +301,13 @@ public class TurretAim : MonoBehaviour {
 
 	public void SetBuildArea (BuildArea area) {
 		buildArea = area;
+	}
+
+	// Takes its spot again after the zone's spots were all freed.
+	public void TakeBuildArea () {
+		if (buildArea) {
+			buildArea.available = false;
+		}
 	}
 
 	public void DestroyTower () {
