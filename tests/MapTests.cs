@@ -114,6 +114,23 @@ public class MapTests : GameTest
 	}
 
 	[Fact]
+	public void UnfinishedBuildingRebuiltFromTheSaveFinishesOnceItsTimeHasPassed()
+	{
+		Load();
+		Send("Map", "FinishedLocation", 0);
+		Drag(Construction, Location1);
+		// Mission 3 won, its side mission loads Level1 again.
+		Run("gui [Y]es", "wait 0.2", "click 320 505", "gui [Y]es", "wait 0.2", "gui button", "gui button", "wait 0.1");
+		Send("Game Flow", "FinishedMission");
+		Run("wait 0.1", "gui button", "gui button", "wait 0.02", "gui [Y]es", "wait 0.8");
+		Assert.False(Map.finishedBuildings[0]);
+		Map.timeFinished[0] = DateTime.Now.AddSeconds(-1);
+		Run("wait 1.1");
+		Assert.True(Map.finishedBuildings[0]);
+		Assert.Equal(TimeSpan.Zero, Map.timeToFinish[0]);
+	}
+
+	[Fact]
 	public void BuildingRefusedDroppedAwayOrUnaffordableCostsNothing()
 	{
 		Load();

@@ -178,6 +178,9 @@ public class MapControl : MonoBehaviour {
 				LoadBuilding(i, BuildingType.Construction, constructionPrefab);
 				LoadBuilding(i, BuildingType.Engineer, engineerPrefab);
 				LoadBuilding(i, BuildingType.Soldier, soldierPrefab);
+				if(!finishedBuildings[i]){
+					buildingInProgress = true;
+				}
 			}
 		}
 		// Both child lists are indexed with the same location number, so differing counts leave
@@ -286,7 +289,7 @@ public class MapControl : MonoBehaviour {
 				}
 			}
 		}
-		// Runs only after a building was placed this session.
+		// Runs once a building was placed this session or an unfinished one was rebuilt from the save.
 		if (buildingInProgress) {
 			CheckBuildingProgress();
 		}
