@@ -78,7 +78,7 @@ public class MissionTests : GameTest
 		Run("wait 1");
 		Assert.Equal(new[] { "Zombie(Clone)", "Zombie(Clone)" }, Object("Enemies").transform.Cast<Transform>().Select(t => t.name));
 		Assert.False(gameFlow.endStories[0].gameObject.activeSelf);
-		Run("wait 3");
+		Assert.Contains("Wave 2: 1 x Orc\nNext: Victory", Run("wait 3", "show"));
 		Assert.Equal("Orc(Clone)", Child("Enemies", 2).name);
 		Assert.Equal("Victory", w.enemyName);
 		Assert.True(gameFlow.endStories[0].gameObject.activeSelf);
@@ -140,6 +140,14 @@ public class MissionTests : GameTest
 		Assert.Equal(2400, orc.currentHealth);
 		Assert.Equal(1600, orc.currentArmour);
 		Assert.False(gameFlow.endStories[0].gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void TheBossWaveOfInfiniteModeIsLoggedAsTheBoss()
+	{
+		StartMission(10);
+		Assert.True(Until(() => Waves(10).episode == 2, 200));
+		Assert.Contains("Wave 6: 1 x Boss\nNext: Victory", Run("show"));
 	}
 
 	[Fact]

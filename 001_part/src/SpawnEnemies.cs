@@ -386,7 +386,7 @@ public class SpawnEnemies : MonoBehaviour
         
         if (!invisible)
         {
-            if (enemyName == "Victory")
+            if (randomMode && wave >= waves && bossPrefab)
             {
                 waveLogMenu.SetNextWave(wave, bossPrefab, currentEnemyAmount, null, nextAmount);
             }
