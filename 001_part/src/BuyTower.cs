@@ -330,10 +330,10 @@ public class BuyTower : MonoBehaviour
 	public void HideBuildZone ()
 	{
 		showBuildSpots = false;
+		// Spots keep their towers, which stay from mission to mission; a spot is freed when its
+		// tower goes (TurretAim.DestroyTower).
 		foreach (Transform t in buildZones)
 		{
-			buildArea = t.GetComponent<BuildArea>();
-			buildArea.available = true;
 			t.gameObject.SetActive(false);
 		}
 	}

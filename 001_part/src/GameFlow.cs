@@ -191,10 +191,6 @@ public class GameFlow : MonoBehaviour {
 			playing = true;
 		} else {
 			buyTower.HideBuildZone ();
-			// The spots that standing towers hold stay taken for the next mission of the zone.
-			foreach (Transform tower in towers) {
-				tower.GetComponent<TurretAim>().TakeBuildArea ();
-			}
 			GetWave ().gameObject.SetActive (false);
 			ClearEnemies ();
 			slideInOut.ToggleMap ();

@@ -303,13 +303,6 @@ public class TurretAim : MonoBehaviour {
 		buildArea = area;
 	}
 
-	// Takes its spot again after the zone's spots were all freed.
-	public void TakeBuildArea () {
-		if (buildArea) {
-			buildArea.available = false;
-		}
-	}
-
 	public void DestroyTower () {
 		transform.parent = GameObject.Find ("Destroyed Towers").transform;
 		if (buildArea) {
