@@ -289,8 +289,12 @@ public class AllyHealth : MonoBehaviour
 		AnimStop();
 		AnimPlay(dieAnimation);
 		healthBar.gameObject.SetActive(false);
-		shootAudio.gameObject.SetActive(false);
-		shootEffect.gameObject.SetActive(false);
+		// Shoot audio and effect are only looked up for a unit with AI attack.
+		if (hasAiAttack)
+		{
+			shootAudio.gameObject.SetActive(false);
+			shootEffect.gameObject.SetActive(false);
+		}
 		stoppedShootEffect = true;
 	}
 	

@@ -16,7 +16,11 @@ public class AwakeTimers : MonoBehaviour
 	void Awake ()
 	{
 		InitVarables();
-		FindNextToAwake();
+		// Mismatched arrays leave awaken unset and the object already switched off.
+		if (awaken != null)
+		{
+			FindNextToAwake();
+		}
 	}
 	
 	private void InitVarables ()

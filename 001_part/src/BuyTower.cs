@@ -395,12 +395,13 @@ public class BuyTower : MonoBehaviour
 		CreateTower(towerPrefab[l]);
 		Transform returnTower = currentTower;
 		currentTower.position = pos;
-		// With ignoreBuildArea false, placement still goes ahead after a failed check.
+		// With ignoreBuildArea false, placement still goes ahead after a failed check, without a
+		// build spot.
 		if (!PlacementCheck(pos) && !ignoreBuildArea)
 		{
 			Debug.Log ("Error: Cant place " + currentTower.name + " at pos(" + pos.ToString() + ")");
 		}
-		PlaceTower(true, ignoreBuildArea);
+		PlaceTower(true, ignoreBuildArea || !foundSpot);
 		// Imported towers start with full ammo and not reloading.
 		turretAim.currentAmmo = turretAim.maxAmmo;
 		turretAim.reload = false;

@@ -50,6 +50,9 @@ public class ConfirmBox : MonoBehaviour
 		GuiOn = false;
 		pressedEscapeBefore = false;
 		receiverReady.SetActive(true);
+		// The cursor that Ask showed is hidden again once answered.
+		if (showCursor == false)
+			Screen.showCursor = false;
 		// receiverAnswer active means yes; receiverReady must be set first since callers check it
 		// before the answer.
 		receiverAnswer.SetActive(answer);

@@ -40,8 +40,8 @@ public class DisplayMessage : MonoBehaviour
 			animatedGuiText.ShowText(message);
 			
 			// Disabling stops Update, but Unity still delivers trigger events to disabled
-			// components.
-			if (disableAfterTrigger)
+			// components. A level still to load keeps Update running, which loads it.
+			if (disableAfterTrigger && !loadLevelAfterTrigger)
 				enabled = false;
 			
 			if (giveFeat)

@@ -36,8 +36,8 @@ public class EnemyEscape : MonoBehaviour
 		if (towersToTarget <= 0)
 			GameOver();
 		else {
-			// Random.value can return 1, which would give an index equal to the child count.
-			int index = Mathf.FloorToInt((Random.value * towersToTarget));
+			// Random.value can return 1, so the index is capped at the last tower.
+			int index = Mathf.Min(Mathf.FloorToInt((Random.value * towersToTarget)), towersToTarget - 1);
 			log.AddText("\nMissile aiming at Tower: " + (index + 1));
 			currentTower = towers.transform.GetChild(index);
 			

@@ -610,7 +610,10 @@ public class EnemyHealth : MonoBehaviour {
 			AnimPlay (walkAnimation);
 			FindNewTower ();
 		}
-		// When the else branch above finds no new target, target stays null and this line throws.
+		// With no tower or ally left, FindNewTower has ended the rage and there is nothing to attack.
+		if (!enraged) {
+			return;
+		}
 		distance = Vector3.Distance (transform.position, target.position);
 
 		if (!enragedAttacking 
@@ -1279,6 +1282,7 @@ public class EnemyHealth : MonoBehaviour {
 		screaming = false;
 		eating = false;
 		slowed = false;
+		currentSlowDegrade = 0;
 		AnimSpeed (1);
 		animationStopped = false;
 		AnimStart ();

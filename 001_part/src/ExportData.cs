@@ -110,13 +110,16 @@ public class ExportData : MonoBehaviour {
 	
 	BinaryFormatter bf = new BinaryFormatter();
 	
-	string fileNamePath = Application.persistentDataPath + "/tdInfo.dat";
+	string fileNamePath;
 	
 	/// <summary>
 	/// DontDestroyOnLoad keeps this object alive across scene loads, and hasLaser-style state stays
 	/// with it; the hasLoaded flag means each instance reads the save file at most once.
 	/// </summary>
 	void Awake () {
+		// The engine lets persistentDataPath be read only once the component lives, not in a field
+		// initializer.
+		fileNamePath = Application.persistentDataPath + "/tdInfo.dat";
 		DontDestroyOnLoad(transform.gameObject);
 		if (hasLoaded == false) {
 			Load();
@@ -225,6 +228,7 @@ public class ExportData : MonoBehaviour {
 		data.dotTicks = dotTicks;
 		data.hasStackingDot = hasStackingDot;
 		data.hasAnimation = hasAnimation;
+		data.animationName = animationName;
 		data.posX = posX;
 		data.posY = posY;
 		data.posZ = posZ;
@@ -342,6 +346,7 @@ public class ExportData : MonoBehaviour {
 			dotTicks = data.dotTicks;
 			hasStackingDot = data.hasStackingDot;
 			hasAnimation = data.hasAnimation;
+			animationName = data.animationName;
 			posX = data.posX;
 			posY = data.posY;
 			posZ = data.posZ;

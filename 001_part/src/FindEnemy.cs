@@ -132,19 +132,20 @@ public class FindEnemy : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Picks the enemy with the greatest traveled value, the one furthest along the path; enemies
-	/// at 0 are never chosen.
+	/// Picks the enemy under Enemies with the greatest traveled value, the one furthest along the
+	/// path; enemies at 0 are never chosen, and with none left the target is dropped.
 	/// </summary>
 	void FindNewTarget() 
 	{
 		float traveled = 0;
 		float traveledTemp = 0;
+		target = null;
 		enemies = GameObject.FindGameObjectsWithTag("Enemy");
 		EnemyHealth enemyHealth;
 		foreach(GameObject go in enemies) {
 			enemyHealth = go.transform.GetComponent<EnemyHealth>();
 			traveledTemp = enemyHealth.traveled;
-			if (traveledTemp > traveled) {
+			if (traveledTemp > traveled && go.transform.parent == enemiesParent) {
 				target = go.transform;
 				traveled = traveledTemp;
 			}

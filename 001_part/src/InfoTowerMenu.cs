@@ -133,8 +133,8 @@ public class InfoTowerMenu : MonoBehaviour {
 		
 		// Order must match the fifteen placeholders of displayBottom.
 		argsBottom = new object[] {
-			turretAim.minDamage*turretAim.dotDuration,
-			turretAim.maxDamage*turretAim.dotDuration,
+			turretAim.minDamage,
+			turretAim.maxDamage,
 			turretAim.minFireSpeed,
 			turretAim.maxFireSpeed,
 			turretAim.maxRange,

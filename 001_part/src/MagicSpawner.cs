@@ -48,9 +48,9 @@ public class MagicSpawner : MonoBehaviour {
 		if (CrossPlatformInput.GetButtonDown("MagicMissile") && bank.mana >= 25 && currentCooldown > cooldown){
 			foundSelected = FindSelected();
 			if (foundSelected){
-				// Integer division runs before CeilToInt, so level 0 or 1 gives 0 missiles, 2 or 3
-				// gives 1, up to a cap of 5.
-				int missiles = Mathf.CeilToInt((bank.wisardLvl+1)/2);
+				// Level 0 or 1 gives 1 missile, 2 or 3 give 2, one more every two levels up to a cap
+				// of 5.
+				int missiles = Mathf.CeilToInt((bank.wisardLvl+1)/2f);
 				if (missiles > 5){missiles = 5;}
 				
 				logText = string.Empty;

@@ -268,12 +268,12 @@ public class MapControl : MonoBehaviour {
 				CheckConfirmMission();
 			}else{
 				CheckTouch();
-				// Mouse polling starts only after the first mouse click, so touch-only devices
-				// never run the mouse path.
+				// Mouse polling starts only after the first mouse click, not a tap's simulated one,
+				// so touch-only devices never run the mouse path.
 				if (mouseDetected) {
 					CheckMouse();
 				} else {
-					if (Input.GetMouseButtonDown(0)) {
+					if (Input.GetMouseButtonDown(0) && Input.touchCount == 0) {
 						mouseDetected = true;
 						CheckMouse();
 					}
@@ -523,11 +523,13 @@ public class MapControl : MonoBehaviour {
 					if (int.TryParse(locationsBuilding.name, out n)) {
 						// Location objects are named "1", "2", ... like missions, so the index is
 						// the name minus one.
-						foundSpot = Convert.ToInt32(locationsBuilding.name) - 1;
+						n = Convert.ToInt32(locationsBuilding.name) - 1;
 					}else{
 						Debug.Log ("Error: MapControl.locationsBuilding.name is not an int: " + currentLocation.name);
 					}
-						if(buildingTypes[foundSpot] == BuildingType.Unused){
+						// Only a free location becomes the spot, so a nearer taken one is passed over.
+						if(buildingTypes[n] == BuildingType.Unused){
+							foundSpot = n;
 							currentLocation = locationsBuilding;
 							bestDistance = distance;
 					}
@@ -615,7 +617,7 @@ public class MapControl : MonoBehaviour {
 		currentEngineer = 0;
 		currentResearcher = 0;
 		currentSoldier = bank.soldiers;
-		for (int i = 0; i > totalMissions; i++){
+		for (int i = 0; i < totalMissions; i++){
 			if(finishedLocations[i] && finishedBuildings[i] && buildingTypes[i] != BuildingType.Unused){
 				switch (buildingTypes[i]){
 				case BuildingType.Construction:
@@ -628,18 +630,16 @@ public class MapControl : MonoBehaviour {
 					break;
 				case BuildingType.Soldier:
 					soldierCapasity += 10;
-					currentSoldier += staffCount[i];
 					break;
 				case BuildingType.Research:
 					researcherCapasity += 10;
-					currentConstruction += staffCount[i];
+					currentResearcher += staffCount[i];
 					break;
 				default:
 					break;
 				}
-				// Staff in each building are taken from the soldier pool, so soldiers count only
-				// unassigned staff.
-				currentSoldier -= staffCount[i];
+				// PlaceBuilding took each building's staff from the bank's soldiers already, so
+				// soldiers count only unassigned staff and stay as they are on every call.
 			}
 		}
 		currentSurvivors = currentSoldier + currentConstruction + currentEngineer + currentResearcher;
@@ -654,6 +654,7 @@ public class MapControl : MonoBehaviour {
 	private void Reset () {
 		currentBuilding = null;
 		currentLocation = null;
+		canPlace = false;
 		currentLockedOn = false;
 		waitConfirmBuild = false;
 		waitConfirmMission = false;

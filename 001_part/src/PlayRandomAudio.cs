@@ -15,8 +15,8 @@ public class PlayRandomAudio : MonoBehaviour {
 		if (currentTimer >= cooldown) {
 			currentTimer = 0;
 			
-			// Random.value may return 1, which gives an index equal to sound.Length.
-			i = Mathf.FloorToInt(Random.value * sound.Length);
+			// Random.value may return 1, so the index is capped at the last sound.
+			i = Mathf.Min(Mathf.FloorToInt(Random.value * sound.Length), sound.Length - 1);
 			sound[i].Play();
 		}
 	

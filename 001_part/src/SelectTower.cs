@@ -92,11 +92,11 @@ public class SelectTower : MonoBehaviour {
 				audio.Play ();
 			}
 			CheckTouch();
-			// Mouse raycasts only start after the first real mouse click, so touch-only devices
-			// never run the mouse path.
+			// Mouse raycasts only start after the first real mouse click, not a tap's simulated one,
+			// so touch-only devices never run the mouse path.
 			if (mouseDetected) {
 				CheckMouse();
-			} else if (Input.GetMouseButtonDown(0)) {
+			} else if (Input.GetMouseButtonDown(0) && Input.touchCount == 0) {
 				mouseDetected = true;
 			}
 
@@ -218,9 +218,8 @@ public class SelectTower : MonoBehaviour {
 	
 	void MenuSell() {
 		waitConfirmSell = true;
-		// The shown price rounds to nearest (value 125, ratio 0.8 gives 100), while the credited
-		// amount floors; with fractional values the two can differ by one.
-		confirmBox.Ask ("Sell " + turretAim.towerType + " lvl." + turretAim.level + " for " + Mathf.FloorToInt(0.5f + turretAim.currentValue * sellRatio) + " ?", receiverReady, receiverAnswer);
+		// The shown price is floored like the credited amount (value 125, ratio 0.8 gives 100).
+		confirmBox.Ask ("Sell " + turretAim.towerType + " lvl." + turretAim.level + " for " + Mathf.FloorToInt(turretAim.currentValue * sellRatio) + " ?", receiverReady, receiverAnswer);
 	}
 
 	/// <summary>
@@ -280,6 +279,7 @@ public class SelectTower : MonoBehaviour {
 		// (damage 50, ratio 0.2 costs 10, needs 11 or more).
 		if ( currentRepairTimer >= repairTimer && turretAim.damageTaken > 0f && bank.credits > Mathf.FloorToInt(turretAim.damageTaken * repairRatio)) {
 			bank.credits -= Mathf.FloorToInt( turretAim.damageTaken * repairRatio);
+			currentRepairTimer = 0;
 			turretAim.Repair(true); // true = hand repair
 			MenuExit();
 		} else {

@@ -18,6 +18,11 @@ public class SelfDestruct : MonoBehaviour {
 		}
 	}
 
+	// The pool sends OnSpawned on every reuse, for which Start does not run again.
+	void OnSpawned () {
+		Start ();
+	}
+
 	void Despawn () {
 		// The huge delay effectively keeps the object alive in the pool instead of despawning it
 		// soon.

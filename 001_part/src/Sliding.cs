@@ -44,9 +44,10 @@ public class Sliding : MonoBehaviour {
 	/// <summary>
 	/// Called by the pool on despawn so reused text grows again from size 1.
 	/// </summary>
-	void OnDespawn() {
+	void OnDespawned() {
 		maxSize = originalSize;
 		currentSize = 1f;
+		sizeDone = false;
 		textMesh.fontSize = 1;
 	}
 }

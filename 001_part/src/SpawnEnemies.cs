@@ -315,7 +315,8 @@ public class SpawnEnemies : MonoBehaviour
 
                 #endregion
             }
-            else if (!spawningEnemies && currentCooldown > cooldownWave[currentWave] && enemies.childCount < 200 && duration > TimeSpan.Zero)
+            // Only a timed level (waveDuration set, not invisible) has a duration that runs out.
+            else if (!spawningEnemies && currentCooldown > cooldownWave[currentWave] && enemies.childCount < 200 && (waveDuration <= 0 || invisible || duration > TimeSpan.Zero))
             {
                 StartWave();
             }
@@ -324,6 +325,11 @@ public class SpawnEnemies : MonoBehaviour
                 if (spawningEnemies && currentCooldown > cooldownEnemies[currentWave])
                 {
                     SpawnEnemy();
+                }
+                // A timed level whose time ran out between waves ends as FinishedWave ends it.
+                else if (!spawningEnemies && !infiniteMode && waveDuration > 0 && !invisible && duration <= TimeSpan.Zero)
+                {
+                    FinishedWave();
                 }
             }
             
@@ -378,11 +384,12 @@ public class SpawnEnemies : MonoBehaviour
         spawningEnemies = true;
         int wave = currentWave;
 
+        // Must run after RandomWave has set enemyName, since the sound chosen depends on it, and
+        // before the first enemy, whose spawn can end the wave and switch the sound off.
+        SoundControl(true);
+
         // The first enemy of a wave spawns immediately; the rest follow every enemy cooldown.
         SpawnEnemy();
-
-        // Must run after RandomWave has set enemyName, since the sound chosen depends on it.
-        SoundControl(true);
         
         if (!invisible)
         {
@@ -406,8 +413,8 @@ public class SpawnEnemies : MonoBehaviour
 
     private void SpawnEnemy()
     {
-        // Random.value can return 1, which would give an index equal to spawnPoint.Length.
-        spawnLocation = Mathf.FloorToInt(UnityEngine.Random.value * spawnPoint.Length);
+        // Random.value can return 1, so the index is capped at the last spawn point.
+        spawnLocation = Mathf.Min(Mathf.FloorToInt(UnityEngine.Random.value * spawnPoint.Length), spawnPoint.Length - 1);
         currentCooldown = 0;
         currentEnemy += 1;
 

@@ -43,9 +43,9 @@ public class SpawnTimer : MonoBehaviour
             
             allSpawned = true;
 
-            // Indexing by spawnTimers.Length assumes the two arrays have equal length, which Awake
-            // only logs when they differ.
-            for(int i = 0; i < spawnTimers.Length; i++)
+            // Only pairs are checked, so with arrays of different lengths, which Awake logs, the
+            // longer one's extra entries are left out.
+            for(int i = 0; i < Mathf.Min(spawnTimers.Length, gameObjects.Length); i++)
             {
                 if(!spawned[i])
                 {

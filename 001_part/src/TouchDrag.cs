@@ -13,9 +13,9 @@ public class TouchDrag : MonoBehaviour
 		{
 		    Ray ray = Camera.main.ScreenPointToRay((Vector3) touches[i].position);
 		    RaycastHit hit;
-			// Touches that hit nothing within 100 units are ignored, including their Ended phase,
-			// so a drag can carry on into the next touch.
-			if (Physics.Raycast(ray, out hit, 100.0f))
+			// Touches that hit nothing within 100 units are ignored, but for their Ended phase, which
+			// always lets go of the drag.
+			if (Physics.Raycast(ray, out hit, 100.0f) || touches[i].phase == TouchPhase.Ended)
 			{
 			    switch (touches[i].phase)
 				{
