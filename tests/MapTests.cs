@@ -6,8 +6,8 @@ using Xunit;
 public class MapTests : GameTest
 {
 	// The map settled in front of the camera: map place (x, z) is screen (700 + 10x, 395 + 10z).
-	const string Marker1 = "300 285", Marker2 = "380 385", Location1 = "300 255", Location2 = "380 355";
-	const string Construction = "500 135", Engineer = "600 135", Unlocking = "1060 615", EventSpot = "1080 155";
+	const string Marker1 = "300 285", Marker2 = "380 385", Location1 = "300 255", Location2 = "380 355", Location3 = "320 475";
+	const string Construction = "500 135", Engineer = "600 135", Research = "800 135", Unlocking = "1060 615", EventSpot = "1080 155";
 
 	static Bank Bank => Object("Bank").GetComponent<Bank>();
 	static GameFlow Flow => Object("Game Flow").GetComponent<GameFlow>();
@@ -112,6 +112,30 @@ public class MapTests : GameTest
 		Run("wait 1.1");
 		Assert.True(Map.finishedBuildings[1]);
 		Assert.Equal(TimeSpan.Zero, Map.timeToFinish[1]);
+
+		// Finished, its worker halves the next build's time; staff are taken from the soldiers once.
+		Assert.Contains("Soldiers: 1", Run("show"));
+		Bank.credits = 800;
+		Send("Map", "FinishedLocation", 2);
+		Assert.Matches("Buildtime: (01:59:59|02:00:00)", Drag(Research, Location3));
+		Run("gui [Y]es", "wait 0.2");
+		Map.timeFinished[2] = DateTime.Now.AddSeconds(-1);
+		Run("wait 1.1");
+		Assert.Equal(1, Map.currentResearcher);
+		Assert.Equal(2, Map.currentConstruction);
+		Assert.Contains("Soldiers: 0", Run("show"));
+	}
+
+	[Fact]
+	public void ATouchThatPicksABuildingAndLiftsAtOnceAfterAPlacementCostsNothing()
+	{
+		Load();
+		Send("Map", "FinishedLocation", 1);
+		Bank.credits = 400;
+		Run("touch Began " + Construction, "touch Moved " + Location2, "touch Ended " + Location2, "key y", "wait 0.2");
+		Assert.NotNull(Place(2).Find("Construction(Clone)"));
+		Assert.DoesNotContain("Buildtime", Run("touch Began " + Construction, "touch Ended " + Construction, "wait 0.2", "show"));
+		Assert.Equal(200, Bank.credits);
 	}
 
 	[Fact]
@@ -290,6 +314,7 @@ public class MapTests : GameTest
 		DisplayMessage drop = Object("Supply Drop").GetComponent<DisplayMessage>();
 		drop.giveFeat = true;
 		drop.loadLevelAfterTrigger = true;
+		drop.disableAfterTrigger = true;
 		drop.levelName = "Start";
 		Transform cam = Object("Main Camera").transform;
 		ExportData data = GameObject.FindGameObjectWithTag("ExportData").GetComponent<ExportData>();
@@ -331,5 +356,14 @@ public class MapTests : GameTest
 		Transform tower = Object("Towers").transform.GetChild(0);
 		Assert.Equal(TowerType.Gun, tower.GetComponent<TurretAim>().towerType);
 		Assert.Equal(new Vector3(0, 0, 10), tower.position);
+
+		// A saved tower with no free spot near it comes back where it stood, on no spot.
+		ExportData data = GameObject.FindGameObjectWithTag("ExportData").GetComponent<ExportData>();
+		data.posX[0] = 30;
+		data.Save();
+		Engine.Reset();
+		Load();
+		Assert.Equal(new Vector3(30, 0, 10), Object("Towers").transform.GetChild(0).position);
+		Assert.DoesNotContain(Debug.Lines, l => l.Contains("Exception"));
 	}
 }

@@ -60,6 +60,7 @@ public class MenuTests : GameTest
 		saved.timeFinished = new System.DateTime[] { new System.DateTime(2026, 1, 2) };
 		saved.towerType = new TowerType[] { (TowerType)1 };
 		saved.posZ = new float[] { 7.5f };
+		saved.animationName = new string[] { "fire" };
 		saved.Save();
 
 		ExportData read = new GameObject("Read").AddComponent<ExportData>();
@@ -72,6 +73,7 @@ public class MenuTests : GameTest
 		Assert.Equal(new System.DateTime(2026, 1, 2), read.timeFinished[0]);
 		Assert.Equal((TowerType)1, read.towerType[0]);
 		Assert.Equal(7.5f, read.posZ[0]);
+		Assert.Equal(new string[] { "fire" }, read.animationName);
 	}
 
 	[Fact]

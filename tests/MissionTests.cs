@@ -94,6 +94,8 @@ public class MissionTests : GameTest
 		w.amount = new[] { 1, 2 };
 		w.cooldownEnemies = new[] { 1f, 1f };
 		w.cooldownWave = new[] { 1f, 1f };
+		// Untimed, the waves start all the same.
+		w.waveDuration = 0;
 		StartMission(0);
 		Assert.Contains("Wave 1: 1 x Zombie\nNext: 2 x Orc", Run("wait 1.1", "show"));
 		Assert.Contains("Wave 2: 2 x Orc\nNext: Victory", Run("wait 1", "show"));
@@ -412,6 +414,12 @@ public class MissionTests : GameTest
 		player.TakeDamage(3, null);
 		Assert.Equal(7, handler.CurrentHealth);
 		Assert.Equal(10, player.currentHealth);
+		// Without AI attack it has no shoot effects, and dies all the same.
+		AllyHealth guard = ((Transform)UnityEngine.Object.Instantiate(soldier)).GetComponent<AllyHealth>();
+		guard.hasAiAttack = false;
+		Run("wait 0.1");
+		guard.TakeDamage(10, null);
+		Assert.Equal(Object("Destroyed Allies").transform, guard.transform.parent);
 	}
 
 	[Fact]
@@ -456,6 +464,19 @@ public class MissionTests : GameTest
 		bank.credits -= 6;
 		Run("wait 0.1");
 		Assert.True(bank.audio.isPlaying);
+	}
+
+	[Fact]
+	public void MagicMissilesNumberWithTheLevelAndOneWhoseEnemyDiesOnTheWayHitsNothing()
+	{
+		EnemyHealth e = Enemy(0, -60, 25);
+		e.traveled = 50;
+		bank.wisardLvl = 2;
+		Run("wait 0.5", "button MagicMissile");
+		Assert.Equal(2, Count("Projectiles"));
+		e.TakeDamage(1000, false, null);
+		Run("wait 3");
+		Assert.Equal(1, bank.wisardXp);
 	}
 
 	[Fact]

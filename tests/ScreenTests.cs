@@ -284,6 +284,14 @@ public class ScreenTests : GameTest
 		Assert.Equal(50, text.fontSize);
 		Assert.True(Vector3.Distance(helicopter.transform.position, helipad) < before - 5);
 		Assert.NotEqual(Quaternion.identity, Object("Floating Debris").transform.rotation);
+		// Reused from the pool, a damage number grows again from size 1.
+		Transform prefab = Get<GameFlow>("Game Flow").waves[0].enemyPrefab[0].GetComponent<EnemyHealth>().damageNumbersPrefab;
+		Transform number = PathologicalGames.PoolManager.Pools["Particles"].Spawn(prefab, Vector3.zero, Quaternion.identity);
+		Run("wait 0.3");
+		PathologicalGames.PoolManager.Pools["Particles"].Despawn(number);
+		PathologicalGames.PoolManager.Pools["Particles"].Spawn(prefab, Vector3.zero, Quaternion.identity);
+		Run("wait 0.1");
+		Assert.Equal(11, number.GetComponent<TextMesh>().fontSize);
 	}
 
 	[Fact]
@@ -312,6 +320,8 @@ public class ScreenTests : GameTest
 		Run("wait 0.2");
 		Assert.False(spark.gameObject.activeSelf);
 		Assert.Same(spark, PathologicalGames.PoolManager.Pools["Particles"].Spawn(prefab, Vector3.one, Quaternion.identity));
+		Run("wait 1.1");
+		Assert.False(spark.gameObject.activeSelf);
 	}
 
 	[Fact]
