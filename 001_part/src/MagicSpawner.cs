@@ -61,8 +61,9 @@ public class MagicSpawner : MonoBehaviour {
 					findEnemy = magicMissilefab.GetComponent<FindEnemy>();
 					seekerMissile = magicMissilefab.GetComponent<SeekerMissile>();
 					
-					// Random.value * 3 floors to 0, 1 or 2, giving 200, 300 or 400 damage.
-					damage = 100 * (1 + Mathf.FloorToInt(Random.value * 3) + 1);
+					// Random.value * 3 floors to 0, 1 or 2 (capped, as Random.value can be 1), giving
+					// 200, 300 or 400 damage.
+					damage = 100 * (1 + Mathf.Min(Mathf.FloorToInt(Random.value * 3), 2) + 1);
 					findEnemy.damage = damage;
 					findEnemy.destroyTimer = 50;
 					currentCooldown = 0;

@@ -251,7 +251,7 @@ public class TurretAim : MonoBehaviour {
 		xp -= xpFirstLvl * level * xpMultiplier;
 		level ++;
 		if (stat == "Random") {
-			stat = new string[] {"Damage", "Speed", "Range", "Critical"}[Mathf.FloorToInt (Random.value * 4)];
+			stat = new string[] {"Damage", "Speed", "Range", "Critical"}[Mathf.Min (Mathf.FloorToInt (Random.value * 4), 3)];
 		}
 		float bonus = 1 + xpMultiplier;
 		Color color = Color.white;
