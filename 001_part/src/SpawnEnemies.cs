@@ -292,6 +292,8 @@ public class SpawnEnemies : MonoBehaviour
         {
             currentCooldown += Time.deltaTime;
             skipWaveCooldown += Time.deltaTime;
+            // Only a timed level (waveDuration set, not invisible) has a duration that runs out.
+            bool timedOut = waveDuration > 0 && !invisible && duration <= TimeSpan.Zero;
 
             if (randomMode)
             {
@@ -315,8 +317,7 @@ public class SpawnEnemies : MonoBehaviour
 
                 #endregion
             }
-            // Only a timed level (waveDuration set, not invisible) has a duration that runs out.
-            else if (!spawningEnemies && currentCooldown > cooldownWave[currentWave] && enemies.childCount < 200 && (waveDuration <= 0 || invisible || duration > TimeSpan.Zero))
+            else if (!spawningEnemies && currentCooldown > cooldownWave[currentWave] && enemies.childCount < 200 && !timedOut)
             {
                 StartWave();
             }
@@ -327,7 +328,7 @@ public class SpawnEnemies : MonoBehaviour
                     SpawnEnemy();
                 }
                 // A timed level whose time ran out between waves ends as FinishedWave ends it.
-                else if (!spawningEnemies && !infiniteMode && waveDuration > 0 && !invisible && duration <= TimeSpan.Zero)
+                else if (!spawningEnemies && !infiniteMode && timedOut)
                 {
                     FinishedWave();
                 }
