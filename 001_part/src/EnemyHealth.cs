@@ -208,6 +208,8 @@ public class EnemyHealth : MonoBehaviour {
 	private bool originalHasArmour;
 	private bool originalEater;
 	private string originalwalkAlternateAnimation;
+	private string originalWalkAnimation;
+	private float originalWalkAnimSpeed;
 	private string originalAlternateAttack;
 	private string originalDieAlternateAnimation;
 	private Transform originalDeathSoundAltPrefab;
@@ -257,6 +259,8 @@ public class EnemyHealth : MonoBehaviour {
 			originalHasArmour = hasArmour;
 			originalEater = eater;
 			originalwalkAlternateAnimation = walkAlternateAnimation;
+			originalWalkAnimation = walkAnimation;
+			originalWalkAnimSpeed = walkAnimSpeed;
 			if (alternateAttack) {
 				originalAlternateAttack = attackAlternateAnimation;
 			}
@@ -1193,6 +1197,8 @@ public class EnemyHealth : MonoBehaviour {
 				currentHash = raiseHash;
 			} else if (anim == startAnimation) {
 				currentHash = startHash;
+			} else if (anim == runAnimation) {
+				currentHash = runHash;
 			}else {
 				currentHash = walkHash;
 			}
@@ -1270,6 +1276,8 @@ public class EnemyHealth : MonoBehaviour {
 		resurrecter = originalResurrecter;
 		hasArmour = originalHasArmour;
 		speed = originalSpeed;
+		walkAnimation = originalWalkAnimation;
+		walkAnimSpeed = originalWalkAnimSpeed;
 		eater = originalEater;
 		transform.tag = "Enemy";
 		currentHealth = maxHealth;
