@@ -64,7 +64,7 @@ public class AllyHealth : MonoBehaviour
 	private bool dead = false;
 	private float currentDeathCooldown = 0;
 	private bool animationStopped = false;
-	private Vector3 t;
+	private Vector3 sinkPosition;
 	private vp_FPPlayerDamageHandler fPPlayerDamageHandler;
 	
 	/// <summary>
@@ -233,9 +233,9 @@ public class AllyHealth : MonoBehaviour
 		// drops 0.1*10/15 ≈ 0.067 units per second for the last 7.5 seconds.
 		if (currentDeathCooldown > deadDuration/2)
 		{
-			t = transform.position;
-			t.y -= Time.deltaTime * disappearSpeed * 10 / deadDuration;
-			transform.position = t;
+			sinkPosition = transform.position;
+			sinkPosition.y -= Time.deltaTime * disappearSpeed * 10 / deadDuration;
+			transform.position = sinkPosition;
 		}
 	}
 	

@@ -15,7 +15,7 @@ public class AwakeTimers : MonoBehaviour
 	
 	void Awake ()
 	{
-		InitVarables();
+		InitVariables();
 		// Mismatched arrays leave awaken unset and the object already switched off.
 		if (awaken != null)
 		{
@@ -23,7 +23,7 @@ public class AwakeTimers : MonoBehaviour
 		}
 	}
 	
-	private void InitVarables ()
+	private void InitVariables ()
 	{
 		// Mismatched arrays disable the whole object instead of indexing past the shorter array.
 		if (timeToAwake.Length != transformToAwake.Length)

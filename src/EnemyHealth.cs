@@ -161,7 +161,7 @@ public class EnemyHealth : MonoBehaviour {
 	private WaypointCircuit circuit;
 	private int progressNum = 0;
 	private float currentLiveMinionCooldown = 0;
-	private Transform towersParent;
+	private Transform targetParent;
 	private Transform alliesParent;
 	private float dam;
 	private float damPerTick;
@@ -192,7 +192,7 @@ public class EnemyHealth : MonoBehaviour {
 	private float bestDistance;
 	private bool result = false;
 	private bool pause = false;
-	private Vector3 t;
+	private Vector3 sinkPosition;
 	private float eatCooldown;
 	public bool eating = false;
 	private bool boosted = false;
@@ -388,7 +388,7 @@ public class EnemyHealth : MonoBehaviour {
 		currentScreamDuration = RandomPercentage (screamDuration, 85);
 		speed = RandomPercentage (speed, 75);
 		seekerMissile.speed = speed;
-		seekerMissile.seekPrecision = speed * 1;
+		seekerMissile.seekPrecision = speed;
 		if (hasStartAnimation) {
 			Slow (1, startDuration);
 			AnimStop ();
@@ -513,15 +513,15 @@ public class EnemyHealth : MonoBehaviour {
 		// seconds. A resurrecter rises again at this point instead of waiting for the full
 		// duration.
 		if (currentDeathCooldown > deadDuration / 1.5f) {
-			t = transform.position;
-			t.y -= Time.deltaTime * disappearSpeed * 20 / deadDuration;
-			transform.position = t;
+			sinkPosition = transform.position;
+			sinkPosition.y -= Time.deltaTime * disappearSpeed * 20 / deadDuration;
+			transform.position = sinkPosition;
 			if (resurrecter) {
 				dead = false;
 				resurrecter = false;
 				speed *= resurrectSpeed;
 				Reset ();
-				Slow (1, 2);
+				Slow (1, resurrectDuration);
 				AnimStop ();
 				AnimPlay (raiseAnimation);
 				healthBarTransform.gameObject.SetActive (true);
@@ -609,7 +609,7 @@ public class EnemyHealth : MonoBehaviour {
 			enragedAttacking = false;
 			AnimPlay (walkAnimation);
 			FindNewTower ();
-		} else if (!eater && !(target.parent == towersParent)) {
+		} else if (!eater && !(target.parent == targetParent)) {
 			enragedAttacking = false;
 			AnimPlay (walkAnimation);
 			FindNewTower ();
@@ -762,7 +762,7 @@ public class EnemyHealth : MonoBehaviour {
 							enemyHealth.TakeDamage (RandomPercentage(screamHeal, 3), false, transform);
 						}
 						if (boostPrefab) {
-							Transform p = PathologicalGames.PoolManager.Pools["Particles"].Spawn (boostPrefab, enemy.position, boostPrefab.rotation);
+							PathologicalGames.PoolManager.Pools["Particles"].Spawn (boostPrefab, enemy.position, boostPrefab.rotation);
 						}
 					}
 				}
@@ -1058,7 +1058,7 @@ public class EnemyHealth : MonoBehaviour {
 		eater = false;
 		enraged = true;
 		target = currentTower;
-		towersParent = target.parent;
+		targetParent = target.parent;
 		seekerMissile.gameObject.SetActive (true);
 		seekerMissile.targetObject = currentTower.gameObject;
 		seekerMissile.speed = speed;
@@ -1125,10 +1125,10 @@ public class EnemyHealth : MonoBehaviour {
 		}
 	}
 
-	private void FindClosest (Transform targets, int precentage) {
+	private void FindClosest (Transform targets, int percentage) {
 		foreach (Transform enemy in targets.transform) {
 			distance = Vector3.Distance (transform.position, enemy.position);
-			distance = RandomPercentage (distance, precentage);
+			distance = RandomPercentage (distance, percentage);
 			if (distance < bestDistance) {
 				target = enemy;
 				bestDistance = distance;
@@ -1234,14 +1234,14 @@ public class EnemyHealth : MonoBehaviour {
 		return enemyAnimation.clip.length;
 	}
 
-	private float RandomPercentage (float originalValue, int precentage) {
+	private float RandomPercentage (float originalValue, int percentage) {
 		if (disableRandom) {
 			return originalValue;
 		}
-		// Returns a value spread evenly between precentage% and (200 - precentage)% of
+		// Returns a value spread evenly between percentage% and (200 - percentage)% of
 		// originalValue, e.g. 10 at 75 gives 7.5 to 12.5. With disableRandom set it returns
 		// originalValue unchanged.
-		return  originalValue * precentage / 100 + Random.value * 2 * (originalValue - originalValue * precentage / 100);
+		return  originalValue * percentage / 100 + Random.value * 2 * (originalValue - originalValue * percentage / 100);
 	}
 
 	private void Reset () {

@@ -8,7 +8,7 @@ public class MakeExportData : MonoBehaviour {
 	/// </summary>
 	void Awake () {
 		if (GameObject.FindGameObjectsWithTag("ExportData").Length < 1){
-			Transform exportData = Instantiate(exportDataPrefab) as Transform;
+			Instantiate(exportDataPrefab);
 		}
 		
 	}

@@ -24,8 +24,8 @@ public class MissileAim : MonoBehaviour {
 	
 	private void Explode () {
 		if (currentTower != null) {
-			TurretAim a = currentTower.GetComponent<TurretAim>();
-			a.TakeDamage (damage, transform);
+			TurretAim turretAim = currentTower.GetComponent<TurretAim>();
+			turretAim.TakeDamage (damage, transform);
 		}
 		Transform explosion = Instantiate (explotionPrefab, transform.position, transform.rotation) as Transform;
 		// The explosion effect is removed after 3 seconds.

@@ -144,10 +144,10 @@ public class SpawnEnemies : MonoBehaviour
 
     private float cleanDifficulty;
     private float currentDifficulty;
-    private bool result;
-    private int counter;
-    private int counter2;
-    private int ran;
+    private bool prefabChosen;
+    private int tries;
+    private int currentPrefabRolls;
+    private int candidatePrefab;
 
     private int spawnLocation;
 
@@ -277,7 +277,7 @@ public class SpawnEnemies : MonoBehaviour
             }
 
 
-            duration = TimeSpan.FromMinutes((double)(waveDuration * multiply * multiply));
+            duration = TimeSpan.FromMinutes(waveDuration * multiply * multiply);
         }
 
 
@@ -419,50 +419,50 @@ public class SpawnEnemies : MonoBehaviour
         currentCooldown = 0;
         currentEnemy += 1;
 
-        Transform b;
+        Transform enemy;
 
         if (randomMode)
         {
             if (currentWave >= waves && bossPrefab)
             {
-                b = Instantiate(bossPrefab, spawnPoint[spawnLocation].position, spawnPoint[spawnLocation].rotation) as Transform;
+                enemy = Instantiate(bossPrefab, spawnPoint[spawnLocation].position, spawnPoint[spawnLocation].rotation) as Transform;
             }
             else
             {
-                b = Instantiate(enemyPrefab[currentEnemyPrefab], spawnPoint[spawnLocation].position, spawnPoint[spawnLocation].rotation) as Transform;
+                enemy = Instantiate(enemyPrefab[currentEnemyPrefab], spawnPoint[spawnLocation].position, spawnPoint[spawnLocation].rotation) as Transform;
             }
         }
         else
         {
-            b = Instantiate(enemyPrefab[currentWave], spawnPoint[spawnLocation].position, spawnPoint[spawnLocation].rotation) as Transform;
+            enemy = Instantiate(enemyPrefab[currentWave], spawnPoint[spawnLocation].position, spawnPoint[spawnLocation].rotation) as Transform;
         }
 
-        if (b)
+        if (enemy)
         {
-            WaypointProgressTracker w = b.GetComponent<WaypointProgressTracker>();
-            w.SetCircuit(circuit);
-            w.Reset(0);
+            WaypointProgressTracker tracker = enemy.GetComponent<WaypointProgressTracker>();
+            tracker.SetCircuit(circuit);
+            tracker.Reset(0);
 
-            EnemyHealth e = b.GetComponent<EnemyHealth>();
-            e.SetParent(enemies);
+            EnemyHealth health = enemy.GetComponent<EnemyHealth>();
+            health.SetParent(enemies);
 
             // Set default episode health modifier
             if (episode > 1)
             {
-                    e.maxHealth *= episodeMultiplier * episode * episode * episode;
-                    e.currentHealth = e.maxHealth;
-                    e.maxArmour *= episodeMultiplier * episode * episode * episode;
-                    e.currentArmour = e.maxArmour;
+                    health.maxHealth *= episodeMultiplier * episode * episode * episode;
+                    health.currentHealth = health.maxHealth;
+                    health.maxArmour *= episodeMultiplier * episode * episode * episode;
+                    health.currentArmour = health.maxArmour;
             }
 
             // Boss
             if (currentWave >= waves && bossPrefab)
             {
-                e.maxHealth *= (1 + (multiplier));
-                e.currentHealth = e.maxHealth;
-                e.maxArmour *= (1 + (multiplier));
-                e.currentArmour = e.maxArmour;
-                e.boss = true;
+                health.maxHealth *= (1 + (multiplier));
+                health.currentHealth = health.maxHealth;
+                health.maxArmour *= (1 + (multiplier));
+                health.currentArmour = health.maxArmour;
+                health.boss = true;
             }
 
         }
@@ -472,9 +472,9 @@ public class SpawnEnemies : MonoBehaviour
             FinishedWave();
         }
         
-        if (!highlightOn && b)
+        if (!highlightOn && enemy)
         {
-            shaderGlow glow = b.GetComponent<shaderGlow>();
+            shaderGlow glow = enemy.GetComponent<shaderGlow>();
             glow.enabled = false;
         }
     }
@@ -739,34 +739,34 @@ public class SpawnEnemies : MonoBehaviour
                 // somewhere from 23.25 to 38.75.
                 currentDifficulty = cleanDifficulty * (0.75f + (0.5f * UnityEngine.Random.value));
 
-                result = false;
-                counter = 0;
-                counter2 = 0;
+                prefabChosen = false;
+                tries = 0;
+                currentPrefabRolls = 0;
 
-                while (!result)
+                while (!prefabChosen)
                 {
                     // Adding 0.5 before flooring gives the first and last prefabs half the chance
                     // of the others.
-                    ran = Mathf.FloorToInt(0.5f + (UnityEngine.Random.value * (enemyPrefab.Length - 1)));
-                    if (ran == currentEnemyPrefab)
+                    candidatePrefab = Mathf.FloorToInt(0.5f + (UnityEngine.Random.value * (enemyPrefab.Length - 1)));
+                    if (candidatePrefab == currentEnemyPrefab)
                     {
                         // Repeats of the current prefab are counted so that, after enough of them,
                         // CheckNextEnemyPrefab accepts a repeat.
-                        counter2++;
+                        currentPrefabRolls++;
                     }
                     if (CheckNextEnemyPrefab())
                     {
-                        nextEnemyPrefab = ran;
-                        result = true;
+                        nextEnemyPrefab = candidatePrefab;
+                        prefabChosen = true;
                     }
-                    else if (counter > 10 * enemyPrefab.Length)
+                    else if (tries > 10 * enemyPrefab.Length)
                     {
-                        nextEnemyPrefab = ran;
+                        nextEnemyPrefab = candidatePrefab;
                         Debug.Log("WARNING: could not randomly select enemy after " + 10 * enemyPrefab.Length + " tries");
                         Debug.Log("at difficulty: " + currentDifficulty + ". " + enemyPrefab[nextEnemyPrefab] + " selected.");
-                        result = true;
+                        prefabChosen = true;
                     }
-                    counter++;
+                    tries++;
                 }
                 
                 if (maxSpawn <= 1)
@@ -858,9 +858,9 @@ public class SpawnEnemies : MonoBehaviour
         // maxSpawn of it; maxSpawn of 0 or less accepts any prefab. The current prefab is refused
         // until it has been rolled more times than there are prefabs.
         return ((maxSpawn <= 0 
-                || (enemyPrefab[ran]
-                    && difficulty[ran] < currentDifficulty
-                    && (maxSpawn + 1) * difficulty[ran] > currentDifficulty))
-                && (ran != currentEnemyPrefab || counter2 > enemyPrefab.Length));
+                || (enemyPrefab[candidatePrefab]
+                    && difficulty[candidatePrefab] < currentDifficulty
+                    && (maxSpawn + 1) * difficulty[candidatePrefab] > currentDifficulty))
+                && (candidatePrefab != currentEnemyPrefab || currentPrefabRolls > enemyPrefab.Length));
     }
 }

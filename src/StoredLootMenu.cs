@@ -35,7 +35,7 @@ public class StoredLootMenu : MonoBehaviour
         return r;
     }
 
-    private void ShowTowerButtons(bool blocked)
+    private void ShowLootButtons(bool blocked)
     {
         column = 0;
         row = 0;
@@ -87,7 +87,7 @@ public class StoredLootMenu : MonoBehaviour
         GUILayout.BeginVertical();
         GUILayout.Label("Loot Menu");
 
-        ShowTowerButtons(false);
+        ShowLootButtons(false);
 
         GUILayout.EndVertical();
         // Make the window draggable

@@ -11,7 +11,7 @@ public class TouchDrag : MonoBehaviour
 		// Every touch is handled, but they all share one currentTransform.
 		for (int i = 0; i < Input.touchCount; i++)
 		{
-		    Ray ray = Camera.main.ScreenPointToRay((Vector3) touches[i].position);
+		    Ray ray = Camera.main.ScreenPointToRay(touches[i].position);
 		    RaycastHit hit;
 			// Touches that hit nothing within 100 units are ignored, but for their Ended phase, which
 			// always lets go of the drag.
