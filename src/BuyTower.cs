@@ -382,17 +382,17 @@ public class BuyTower : MonoBehaviour
 	public Transform ImportPlace (TowerType tt, Vector3 pos, bool ignoreBuildArea)
 	{
 		Init();
-		int l = 0;
+		int prefabIndex = 0;
 		// The last prefab whose type matches wins; when none matches, the first prefab is used.
 		for (int i = 0; i < numberOfTowers; i++)
 		{
 			turretAim = towerPrefab[i].GetComponent<TurretAim>();
 			if (tt == turretAim.towerType)
 			{
-				l = i;
+				prefabIndex = i;
 			}
 		}
-		CreateTower(towerPrefab[l]);
+		CreateTower(towerPrefab[prefabIndex]);
 		Transform returnTower = currentTower;
 		currentTower.position = pos;
 		// With ignoreBuildArea false, placement still goes ahead after a failed check, without a

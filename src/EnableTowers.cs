@@ -6,8 +6,8 @@ public class EnableTowers : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		// Every tower set in the inspector must be filled in, or Start throws.
-		for (int ii = 0; ii < turretAim.Length; ii++) {
-			turretAim[ii].SwitchEnable(true);
+		for (int i = 0; i < turretAim.Length; i++) {
+			turretAim[i].SwitchEnable(true);
 		}
 	}
 }

@@ -42,8 +42,8 @@ public class EnemyEscape : MonoBehaviour
 			currentTower = towers.transform.GetChild(index);
 			
 			// fire missile
-			Transform _transform = Instantiate(missilePrefab, currentTower.position + Vector3.up * 80, Quaternion.AngleAxis(90, Vector3.right)) as Transform;
-			MissileAim missileAim = _transform.GetComponent<MissileAim>();
+			Transform missile = Instantiate(missilePrefab, currentTower.position + Vector3.up * 80, Quaternion.AngleAxis(90, Vector3.right)) as Transform;
+			MissileAim missileAim = missile.GetComponent<MissileAim>();
 			missileAim.TargetTower(currentTower);
 		}
 	}

@@ -50,13 +50,13 @@ public class InfoWaveMenu : MonoBehaviour {
 	void Update (){
 		if (lastEnemy != currentEnemy){
 			enemyHealth = currentEnemy.GetComponent<EnemyHealth>();
-			UpdateTowerStats();			
+			UpdateEnemyStats();			
 			lastEnemy = currentEnemy;
 		}
 		
 	}
 	
-	void UpdateTowerStats (){			
+	void UpdateEnemyStats (){			
 		if(enemyHealth.minionsPrefab){
 			eaterMinion = enemyHealth.minionsPrefab.name;
 		}

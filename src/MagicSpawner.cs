@@ -56,10 +56,10 @@ public class MagicSpawner : MonoBehaviour {
 				logText = string.Empty;
 				
 				for (int i = 0; i < missiles; i++){
-					Transform magicMissilefab = Instantiate(magicMissilePrefab, transform.position, Random.rotation) as Transform;
-					magicMissilefab.parent = projectiles;
-					findEnemy = magicMissilefab.GetComponent<FindEnemy>();
-					seekerMissile = magicMissilefab.GetComponent<SeekerMissile>();
+					Transform magicMissile = Instantiate(magicMissilePrefab, transform.position, Random.rotation) as Transform;
+					magicMissile.parent = projectiles;
+					findEnemy = magicMissile.GetComponent<FindEnemy>();
+					seekerMissile = magicMissile.GetComponent<SeekerMissile>();
 					
 					// Random.value * 3 floors to 0, 1 or 2 (capped, as Random.value can be 1), giving
 					// 200, 300 or 400 damage.

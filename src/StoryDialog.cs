@@ -29,7 +29,7 @@ public class StoryDialog : MonoBehaviour
 
 	private GameFlow gameFlow;
 	
-	private int i;
+	private int currentLine;
 	private float cooldown;
 	
 	private float maxConfirmTimer = 0.1f;
@@ -43,8 +43,7 @@ public class StoryDialog : MonoBehaviour
 	
 	void Start()
 	{
-		GameObject gameFlowGameObject = GameObject.Find("Game Flow");
-		gameFlow = gameFlowGameObject.transform.GetComponent<GameFlow>();
+		gameFlow = GameObject.Find("Game Flow").transform.GetComponent<GameFlow>();
         if (start)
         { 
             // currentMission is zero-based, so mission 0 shows as "Mission 1".
@@ -86,7 +85,7 @@ public class StoryDialog : MonoBehaviour
 			if (hasSideMission)
 			{
 				// Back to the first line, so the dialog starts over if it is shown again.
-				i = 0;
+				currentLine = 0;
 				confirmBox.Ask(questionToPlayer, receiverReady, receiverAnswer);
 			
 				waitConfirm = true;
@@ -111,15 +110,15 @@ public class StoryDialog : MonoBehaviour
 		// An invisible button covering the whole window; any click advances one line.
 		if (GUI.Button(new Rect(0, 0, 400, 550), string.Empty))
 		{
-			i++;
+			currentLine++;
 			
 			// Past the last line the dialog ends; with an empty textLines array the first click
 			// lands here.
-			if (i >= textLines.Length)
+			if (currentLine >= textLines.Length)
 			{			
 				if (hasSideMission)
 				{
-					i = 0;
+					currentLine = 0;
 					confirmBox.Ask(questionToPlayer, receiverReady, receiverAnswer);
 				
 					waitConfirm = true;
@@ -136,11 +135,11 @@ public class StoryDialog : MonoBehaviour
 		GUILayout.Label(title);
 		// Drawn after the button so the index used here is already the advanced one, and it is
 		// reset to 0 once the end is reached.
-		GUI.Label (new Rect(56, 88, 128, 128), string.Empty, actorIcon[i]);
+		GUI.Label (new Rect(56, 88, 128, 128), string.Empty, actorIcon[currentLine]);
 		GUI.Label (new Rect(-8, 24, 256, 256), string.Empty, "Minimap");
-		GUI.Label (new Rect(116, 96, 256, 256), actorName[i]);
+		GUI.Label (new Rect(116, 96, 256, 256), actorName[currentLine]);
 		GUILayout.Space(200);
-		GUILayout.TextArea(textLines[i]);
+		GUILayout.TextArea(textLines[currentLine]);
 		
 		GUILayout.EndVertical();
 		
@@ -178,8 +177,7 @@ public class StoryDialog : MonoBehaviour
 				if (receiverAnswer.activeSelf)
 				{
 					Screen.showCursor = true;
-					GameObject loadLevelGameObject = GameObject.Find("Load Level");
-					loadLevel = loadLevelGameObject.transform.GetComponent<LoadLevel>();
+					loadLevel = GameObject.Find("Load Level").transform.GetComponent<LoadLevel>();
 					loadLevel.Loading(gameFlow.GetSideMission());
 				}
 				else
@@ -195,7 +193,7 @@ public class StoryDialog : MonoBehaviour
 	{
 		// Rewinds to the first line; the receivers exist only when hasSideMission is set, so they
 		// are touched only then.
-		i = 0;
+		currentLine = 0;
 		
 		if (hasSideMission)
 		{

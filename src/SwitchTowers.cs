@@ -9,7 +9,7 @@ public class SwitchTowers : MonoBehaviour
 	/// Starts true so the Toggle in Start flips it to false, leaving basic shown and advanced
 	/// hidden.
 	/// </summary>
-	private bool activeBool = true;
+	private bool advancedShown = true;
 
 	void Start () 
 	{
@@ -26,9 +26,9 @@ public class SwitchTowers : MonoBehaviour
 	
 	public void Toggle ()
 	{
-		activeBool = !activeBool;
+		advancedShown = !advancedShown;
 		
-		basic.SetActive(!activeBool);
-		advanced.SetActive(activeBool);
+		basic.SetActive(!advancedShown);
+		advanced.SetActive(advancedShown);
 	}
 }
