@@ -113,7 +113,7 @@ public class ExportData : MonoBehaviour {
 	string fileNamePath;
 	
 	/// <summary>
-	/// DontDestroyOnLoad keeps this object alive across scene loads, and hasLaser-style state stays
+	/// DontDestroyOnLoad keeps this object alive across scene loads, and its state stays
 	/// with it; the hasLoaded flag means each instance reads the save file at most once.
 	/// </summary>
 	void Awake () {

@@ -95,14 +95,12 @@ public class FindEnemy : MonoBehaviour
 	void AoeHit() {
 		float xp = 0;
 		float calculatedDamage = 0;
-		int reWardedXps = 0;
-		int tries = 0;
+		int enemiesHit = 0;
 		enemies = GameObject.FindGameObjectsWithTag("Enemy");
 		EnemyHealth enemyHealth;
 		foreach(GameObject go in enemies) 
 		{
 			distance = Vector3.Distance(transform.position, go.transform.position);
-			tries = tries + 1;
 			if (distance < aoeRange) {
             	// Falls off linearly with distance. Damage 100, aoeRange 2, aoeDegrade 0.5: centre
             	// 100, at distance 1 75, near the edge about 50.
@@ -118,12 +116,12 @@ public class FindEnemy : MonoBehaviour
 				} else {
 					enemyHealth.TakeDamage(calculatedDamage, false, source);
 				}
-				reWardedXps = reWardedXps + 1;
+				enemiesHit = enemiesHit + 1;
         	}
 		}
 		if (source == null) {
 			// Without a source, the wizard gets 1 XP per enemy hit, not per damage point.
-			bank.wisardXp = bank.wisardXp + reWardedXps;
+			bank.wisardXp = bank.wisardXp + enemiesHit;
 		} else {
 			TurretAim turretAim = source.GetComponent<TurretAim>();
 			turretAim.AddXp(xp);
@@ -137,17 +135,17 @@ public class FindEnemy : MonoBehaviour
 	/// </summary>
 	void FindNewTarget() 
 	{
+		float bestTraveled = 0;
 		float traveled = 0;
-		float traveledTemp = 0;
 		target = null;
 		enemies = GameObject.FindGameObjectsWithTag("Enemy");
 		EnemyHealth enemyHealth;
 		foreach(GameObject go in enemies) {
 			enemyHealth = go.transform.GetComponent<EnemyHealth>();
-			traveledTemp = enemyHealth.traveled;
-			if (traveledTemp > traveled && go.transform.parent == enemiesParent) {
+			traveled = enemyHealth.traveled;
+			if (traveled > bestTraveled && go.transform.parent == enemiesParent) {
 				target = go.transform;
-				traveled = traveledTemp;
+				bestTraveled = traveled;
 			}
 		}
 		if (target != null) {

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-// Controll orthogonal and perpendicular zoom via pinch gesture and scroll wheel on mac and pc.
+// Controll orthographic and perspective zoom via pinch gesture and scroll wheel on mac and pc.
 public class PinchZoom : MonoBehaviour {
 	private float zoomAmount = 0;
 	
@@ -25,7 +25,7 @@ public class PinchZoom : MonoBehaviour {
     
     private float maxToClamp = 10;
     
-    private float rOTSpeed = 10f;
+    private float rotSpeed = 10f;
 
 	void Update ()
 	{
@@ -64,7 +64,7 @@ public class PinchZoom : MonoBehaviour {
 
 	void UpdateCamera()
 	{
-		// If the camera is ortographast, change the orthographic size based on the change in distance between the touches.
+		// If the camera is orthographic, change the orthographic size based on the change in distance between the touches.
 		if (Camera.main.isOrthoGraphic)
 		{
 		  	// The change is applied before the floor, so one large step cannot leave the size

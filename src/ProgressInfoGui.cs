@@ -20,8 +20,7 @@ public class ProgressInfoGui : MonoBehaviour {
 	/// This is public so a caller can refresh the text after the ExportData values change.
 	/// </summary>
 	public void InitiateGui() {
-		GameObject gameData = GameObject.FindGameObjectWithTag("ExportData");
-		exportData = gameData.transform.GetComponent<ExportData>();
+		exportData = GameObject.FindGameObjectWithTag("ExportData").transform.GetComponent<ExportData>();
 		
 		UpdateGui();
 	}

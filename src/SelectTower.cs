@@ -35,7 +35,7 @@ public class SelectTower : MonoBehaviour {
 	private Transform goToLocation;
 	private Ray ray;					// The ray used to find the object under the mouse click.
 	private RaycastHit hit;				// Information about the ray.
-	private bool hitRay;				// If ray is pressed.
+	private bool hitRay;				// Whether the ray hit something.
 	private bool mouseDetected;
 	private ConfirmBox confirmBox;
 	private GameObject receiverReady;
@@ -73,7 +73,7 @@ public class SelectTower : MonoBehaviour {
 		targetTower = GameObject.Find ("Target Tower").GetComponent<TargetTower>();
 		towerInfo = GameObject.Find ("Tower Info").GetComponent<TowerInfo>();
 		
-		if (!(bool)infoTowerMenu) {
+		if (!infoTowerMenu) {
 			infoTowerMenu = GameObject.Find ("Info Tower Menu").GetComponent<InfoTowerMenu>();
 		}
 	}
@@ -236,7 +236,7 @@ public class SelectTower : MonoBehaviour {
 				waitConfirmSell = false;
 				// The tower may have been destroyed while the question was open, so the sale only
 				// goes through if it still exists.
-				if (receiverAnswer.activeSelf && (bool) currentTower) {
+				if (receiverAnswer.activeSelf && currentTower) {
 					bank.credits += Mathf.FloorToInt (turretAim.currentValue * sellRatio);
 					turretAim.DestroyTower();
 					MenuExit();
@@ -257,7 +257,7 @@ public class SelectTower : MonoBehaviour {
 			if (receiverReady.activeSelf) {
 				Debug.Log ("receiverReady: " + receiverReady.activeSelf + ". receiverAnswer: " + receiverAnswer.activeSelf);
 				waitConfirmInstall = false;
-				if (receiverAnswer.activeSelf && (bool) currentTower) {
+				if (receiverAnswer.activeSelf && currentTower) {
 					// Loot leaves the bank first; if the tower refuses it, it is returned so
 					// nothing is lost.
 					if (bank.RemoveLoot (lootType)) {
@@ -295,11 +295,11 @@ public class SelectTower : MonoBehaviour {
 		// Modules can only be offered when the tower has a free slot and the bank holds at least
 		// one loot item.
 		if (turretAim.lootType.Length < turretAim.maxLoot && bank.loot.Length > 0) {
-			if (!(bool) infoLootMenu) {
+			if (!infoLootMenu) {
 				infoLootMenu = GameObject.Find ("Info Loot Menu").GetComponent<InfoLootMenu>();
 			}
 			infoLootMenu.ShowGui (true);
-			if (!(bool) storedLootMenu) {
+			if (!storedLootMenu) {
 				storedLootMenu = GameObject.Find ("Stored Loot Menu").GetComponent<StoredLootMenu>();
 			}
 			storedLootMenu.ShowGui (true);
@@ -436,7 +436,7 @@ public class SelectTower : MonoBehaviour {
 			bank.credits += 1;
 			bank.bio += 1;
 			coin = PathologicalGames.PoolManager.Pools ["Particles"].Spawn(coinPrefab,newLoot.position,newLoot.rotation);
-			if ((bool) coin) {
+			if (coin) {
 				PathologicalGames.PoolManager.Pools["Particles"].Despawn(coin, 2f);
 			}
 			GameObject.Destroy (newLoot.gameObject);
@@ -446,15 +446,15 @@ public class SelectTower : MonoBehaviour {
 			bank.credits += 10;
 			bank.bio += 10;
 			coin = PathologicalGames.PoolManager.Pools ["Particles"].Spawn(coinBigPrefab,newLoot.position,newLoot.rotation);
-			if ((bool) coin) {
+			if (coin) {
 				PathologicalGames.PoolManager.Pools["Particles"].Despawn(coin, 2f);
 			}
 			coin = PathologicalGames.PoolManager.Pools ["Particles"].Spawn(coinBigPrefab,newLoot.position + Vector3.back * Random.value,newLoot.rotation);
-			if ((bool) coin) {
+			if (coin) {
 				PathologicalGames.PoolManager.Pools["Particles"].Despawn(coin, 2f);
 			}
 			coin = PathologicalGames.PoolManager.Pools ["Particles"].Spawn(coinBigPrefab,newLoot.position + Vector3.left * Random.value,newLoot.rotation);
-			if ((bool) coin) {
+			if (coin) {
 				PathologicalGames.PoolManager.Pools["Particles"].Despawn(coin, 2f);
 			}
 			GameObject.Destroy (newLoot.gameObject);
@@ -487,10 +487,10 @@ public class SelectTower : MonoBehaviour {
 		// Assumes a tower is selected; turretAim is not null-checked here.
 		turretAim.Selected(false);
 		currentTower = null;
-		if ((bool) infoLootMenu) {
+		if (infoLootMenu) {
 			infoLootMenu.ShowGui (false);
 		}
-		if ((bool) storedLootMenu) {
+		if (storedLootMenu) {
 			storedLootMenu.ShowGui (false);
 		}
 	}

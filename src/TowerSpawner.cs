@@ -7,8 +7,7 @@ public class TowerSpawner : MonoBehaviour
 
     void Start ()
     {
-	    GameObject exportDataGameObject = GameObject.FindGameObjectWithTag("ExportData");
-        exportData = exportDataGameObject.transform.GetComponent<ExportData>();
+        exportData = GameObject.FindGameObjectWithTag("ExportData").transform.GetComponent<ExportData>();
 
         for (int i = 0; i < towers.Length; i++)
         {
