@@ -190,7 +190,7 @@ public class EnemyHealth : MonoBehaviour {
 	private Transform spawnSound;
 	private GameFlow gameFlow;
 	private float bestDistance;
-	private bool result = false;
+	private bool killed = false;
 	private bool pause = false;
 	private Vector3 sinkPosition;
 	private float eatCooldown;
@@ -778,7 +778,7 @@ public class EnemyHealth : MonoBehaviour {
 		if (currentHealth <= 0) {
 			return false;
 		}
-		result = false;
+		killed = false;
 		if (crit) {
 			bank.credits ++;
 			coin = PathologicalGames.PoolManager.Pools["Particles"].Spawn(coinPrefab, transform.position, transform.rotation);
@@ -818,7 +818,7 @@ public class EnemyHealth : MonoBehaviour {
 			healthBar.setHealth (currentHealth, maxHealth);
 			if (currentHealth <= 0) {
 				DestroyEnemy ();
-				result = true;
+				killed = true;
 			}
 			if (damage > 1) {
 				if(!noGameFlow) {
@@ -846,7 +846,7 @@ public class EnemyHealth : MonoBehaviour {
 		} else if (hasArmour) {
 			armourBarTransform.gameObject.SetActive (false);
 		}
-		return result;
+		return killed;
 	}
 
 	private void SharedXpForKill () {

@@ -50,8 +50,7 @@ public class StoryUnlocking : MonoBehaviour
 
 	void Start()
 	{
-		GameObject gameFlowGameObject = GameObject.Find("Game Flow");
-		gameFlow = gameFlowGameObject.transform.GetComponent<GameFlow>();
+		gameFlow = GameObject.Find("Game Flow").transform.GetComponent<GameFlow>();
 
         title = "Mission: " + towerType.ToString();
         // Window ids are 1000 + 10 per tower type, with slots adding 0 to 2, so different tower
@@ -79,8 +78,7 @@ public class StoryUnlocking : MonoBehaviour
 		GUILayout.BeginVertical();
 
 	    GUILayout.Space(-8);
-		// Also fixes the style name: the tower image on the next labels uses the skin style named
-		// after the tower type.
+		// The tower image on the labels below uses the skin style named after the tower type.
 		GUILayout.Label("Mission: " + towerType.ToString());
 		GUI.Label (new Rect(56, 88, 128, 128), string.Empty, actorIcon);
 		GUI.Label (new Rect(-8, 24, 256, 256), string.Empty, "Minimap");
